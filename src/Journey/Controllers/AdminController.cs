@@ -177,7 +177,7 @@ namespace journey.Controllers
             {
                 var file = Request.Files[i];
                 string fileName = System.IO.Path.GetFileName(file.FileName);
-                string path = "~\\Files\\" + fileName;
+                string path = "~/Files/" + fileName;
                 obj.Images = "/Files/" + fileName;
                 file.SaveAs(Server.MapPath(path));
                 de.Galleries.Add(obj);
