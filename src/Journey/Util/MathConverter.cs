@@ -50,7 +50,7 @@ namespace Journey.Util
         {
             // Components are passed by name, so it does not matter that the two libraries store W
             // in different places.
-            return new Quaternion(quaternion.X, quaternion.Y, quaternion.Z, quaternion.W);
+            return new OpenTK.Quaternion(quaternion.X, quaternion.Y, quaternion.Z, quaternion.W);
         }
 
         /* Colors */

@@ -2,7 +2,8 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using OpenTK;
 using OpenTK.Graphics;
-using PixelFormat = OpenTK.Graphics.PixelFormat;
+using OpenTK.Graphics.OpenGL4;
+using PixelFormat = OpenTK.Graphics.OpenGL4.PixelFormat;
 
 namespace Journey.Scene.Util
 {

@@ -12,7 +12,7 @@ namespace Journey.Scene.Util
         /// <summary>
         /// The wrapped mediaplayer 
         /// </summary>
-        private MediaPlayer Music { get; set; }
+        private dynamic Music { get; set; }
         
         private float Start { get; set; }
 
