@@ -641,22 +641,27 @@ namespace Journey
 			// mnuBackup
 			this.mnuBackup.Index = 2;
 			this.mnuBackup.Text = "&Backup...";
+			this.mnuBackup.Click += new System.EventHandler(this.mnuBackup_Click);
 			// mnuRestore
 			this.mnuRestore.Index = 3;
 			this.mnuRestore.Text = "&Restore...";
+			this.mnuRestore.Click += new System.EventHandler(this.mnuRestore_Click);
 			// menuItem5
 			this.menuItem5.Index = 7;
 			this.menuItem5.Text = "-";
 			// mnuHealingTypes
 			this.mnuHealingTypes.Index = 8;
 			this.mnuHealingTypes.Text = "&Healing Types...";
+			this.mnuHealingTypes.Click += new System.EventHandler(this.mnuHealingTypes_Click);
 			// mnuWorkshops
 			this.mnuWorkshops.Index = 9;
 			this.mnuWorkshops.Text = "&Workshop Types...";
+			this.mnuWorkshops.Click += new System.EventHandler(this.mnuWorkshops_Click);
 			// mnuSave
 			this.mnuSave.Index = 0;
 			this.mnuSave.Shortcut = System.Windows.Forms.Shortcut.CtrlS;
 			this.mnuSave.Text = "&Save";
+			this.mnuSave.Click += new System.EventHandler(this.mnuSave_Click);
 			// menuItem7
 			this.menuItem7.Index = 1;
 			this.menuItem7.Text = "-";
@@ -829,6 +834,7 @@ namespace Journey
 			this.tabMain.Size = new System.Drawing.Size(640, 496);
 			this.tabMain.TabIndex = 0;
 			this.tabMain.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.tabMain.SelectedIndexChanged += new System.EventHandler(this.tabMain_SelectedIndexChanged);
 			// tabJourneys
 			this.tabJourneys.Controls.Add(this.grpAvailable);
 			this.tabJourneys.Controls.Add(this.groupBox1);
@@ -1403,48 +1409,56 @@ namespace Journey
 			this.btnGoJourneys.Size = new System.Drawing.Size(48, 23);
 			this.btnGoJourneys.TabIndex = 5;
 			this.btnGoJourneys.Text = "Go";
+			this.btnGoJourneys.Click += new System.EventHandler(this.btnGoJourneys_Click);
 			// btnGoLastJourney
 			this.btnGoLastJourney.Location = new System.Drawing.Point(272, 132);
 			this.btnGoLastJourney.Name = "btnGoLastJourney";
 			this.btnGoLastJourney.Size = new System.Drawing.Size(48, 23);
 			this.btnGoLastJourney.TabIndex = 8;
 			this.btnGoLastJourney.Text = "Go";
+			this.btnGoLastJourney.Click += new System.EventHandler(this.btnGoLastJourney_Click);
 			// btnGoPromises
 			this.btnGoPromises.Location = new System.Drawing.Point(272, 164);
 			this.btnGoPromises.Name = "btnGoPromises";
 			this.btnGoPromises.Size = new System.Drawing.Size(48, 23);
 			this.btnGoPromises.TabIndex = 11;
 			this.btnGoPromises.Text = "Go";
+			this.btnGoPromises.Click += new System.EventHandler(this.btnGoPromises_Click);
 			// btnGoPlanner
 			this.btnGoPlanner.Location = new System.Drawing.Point(272, 196);
 			this.btnGoPlanner.Name = "btnGoPlanner";
 			this.btnGoPlanner.Size = new System.Drawing.Size(48, 23);
 			this.btnGoPlanner.TabIndex = 14;
 			this.btnGoPlanner.Text = "Go";
+			this.btnGoPlanner.Click += new System.EventHandler(this.btnGoPlanner_Click);
 			// btnGoHealingsReceived
 			this.btnGoHealingsReceived.Location = new System.Drawing.Point(272, 228);
 			this.btnGoHealingsReceived.Name = "btnGoHealingsReceived";
 			this.btnGoHealingsReceived.Size = new System.Drawing.Size(48, 23);
 			this.btnGoHealingsReceived.TabIndex = 17;
 			this.btnGoHealingsReceived.Text = "Go";
+			this.btnGoHealingsReceived.Click += new System.EventHandler(this.btnGoHealingsReceived_Click);
 			// btnHealingsGiven
 			this.btnHealingsGiven.Location = new System.Drawing.Point(272, 260);
 			this.btnHealingsGiven.Name = "btnHealingsGiven";
 			this.btnHealingsGiven.Size = new System.Drawing.Size(48, 23);
 			this.btnHealingsGiven.TabIndex = 20;
 			this.btnHealingsGiven.Text = "Go";
+			this.btnHealingsGiven.Click += new System.EventHandler(this.btnHealingsGiven_Click);
 			// btnGoWorkshopsAttended
 			this.btnGoWorkshopsAttended.Location = new System.Drawing.Point(272, 292);
 			this.btnGoWorkshopsAttended.Name = "btnGoWorkshopsAttended";
 			this.btnGoWorkshopsAttended.Size = new System.Drawing.Size(48, 23);
 			this.btnGoWorkshopsAttended.TabIndex = 23;
 			this.btnGoWorkshopsAttended.Text = "Go";
+			this.btnGoWorkshopsAttended.Click += new System.EventHandler(this.btnGoWorkshopsAttended_Click);
 			// btnGoWorkshopsGiven
 			this.btnGoWorkshopsGiven.Location = new System.Drawing.Point(272, 324);
 			this.btnGoWorkshopsGiven.Name = "btnGoWorkshopsGiven";
 			this.btnGoWorkshopsGiven.Size = new System.Drawing.Size(48, 23);
 			this.btnGoWorkshopsGiven.TabIndex = 26;
 			this.btnGoWorkshopsGiven.Text = "Go";
+			this.btnGoWorkshopsGiven.Click += new System.EventHandler(this.btnGoWorkshopsGiven_Click);
 			// txtClient
 			this.txtClient.Location = new System.Drawing.Point(8, 272);
 			this.txtClient.Name = "txtClient";
@@ -1650,7 +1664,7 @@ namespace Journey
 				mnuJourneys.MenuItems.RemoveAt(intFirst);
 			DataView dvRecent = new DataView(dtJourneys, "", "dteDate DESC", DataViewRowState.CurrentRows);
 			for (int i = 0; i < dvRecent.Count && i < 5; i++)
-				mnuJourneys.MenuItems.Add((string)dvRecent[i]["strName"]);
+				mnuJourneys.MenuItems.Add((string)dvRecent[i]["strName"], new System.EventHandler(this.mnuRecentJourney_Click)).Tag = dvRecent[i]["intJourneyID"];
 		}
 
 		/// <summary>
@@ -1718,6 +1732,192 @@ namespace Journey
 		private void btnDelWorkshop_Click(object sender, System.EventArgs e)
 		{
 			workshops.btnDel_Click(sender, e);
+		}
+
+		/// <summary>
+		/// The tab being left offers its unsaved preview; the tab shown is filled for the
+		/// selected journeyer.
+		/// </summary>
+		private void tabMain_SelectedIndexChanged(object sender, System.EventArgs e)
+		{
+			switch (currentTabIndex)
+			{
+				case 1:
+					CheckForPreviewChanges();
+					break;
+				case 2:
+					points.CheckForPreviewChanges();
+					break;
+				case 3:
+					planner.CheckForPreviewChanges();
+					break;
+				case 4:
+					healings.CheckForPreviewChanges();
+					break;
+				case 5:
+					workshops.CheckForPreviewChanges();
+					break;
+			}
+			currentTabIndex = tabMain.SelectedIndex;
+			points.JourneyerID = SelectedJourneyerID;
+			planner.JourneyerID = SelectedJourneyerID;
+			healings.JourneyerID = SelectedJourneyerID;
+			workshops.JourneyerID = SelectedJourneyerID;
+			switch (currentTabIndex)
+			{
+				case 0:
+					UpdateWelcomePage();
+					break;
+				case 2:
+					points.SetupTabChanged();
+					break;
+				case 3:
+					planner.SetupTabChanged();
+					break;
+				case 4:
+					healings.SetupTabChanged();
+					break;
+				case 5:
+					workshops.SetupTabChanged();
+					break;
+			}
+			UpdatePreview();
+		}
+
+		/// <summary>
+		/// Saves the preview of the tab shown, as its Save button does.
+		/// </summary>
+		private void mnuSave_Click(object sender, System.EventArgs e)
+		{
+			switch (tabMain.SelectedIndex)
+			{
+				case 1:
+					btnUpdate_Click(sender, e);
+					break;
+				case 2:
+					points.btnUpdate_Click(sender, e);
+					break;
+				case 3:
+					planner.btnUpdate_Click(sender, e);
+					break;
+				case 4:
+					healings.btnUpdate_Click(sender, e);
+					break;
+				case 5:
+					workshops.btnUpdate_Click(sender, e);
+					break;
+			}
+		}
+
+		private void btnGoJourneys_Click(object sender, System.EventArgs e)
+		{
+			tabMain.SelectedIndex = 1;
+		}
+
+		private void btnGoLastJourney_Click(object sender, System.EventArgs e)
+		{
+			tabMain.SelectedIndex = 1;
+			DataView dvRecent = new DataView(dtJourneys, "", "dteDate DESC", DataViewRowState.CurrentRows);
+			if (dvRecent.Count > 0)
+				UpdateSelected((int)dvRecent[0]["intJourneyID"]);
+		}
+
+		/// <summary>
+		/// The points tab opens on the point type "Promise".
+		/// </summary>
+		private void btnGoPromises_Click(object sender, System.EventArgs e)
+		{
+			points.DefaultTypeSelect = "Promise";
+			tabMain.SelectedIndex = 2;
+			points.DefaultTypeSelect = "<All>";
+		}
+
+		private void btnGoPlanner_Click(object sender, System.EventArgs e)
+		{
+			tabMain.SelectedIndex = 3;
+		}
+
+		private void btnGoHealingsReceived_Click(object sender, System.EventArgs e)
+		{
+			tabMain.SelectedIndex = 4;
+			cmbHealingFilter.SelectedIndex = 1;
+		}
+
+		private void btnHealingsGiven_Click(object sender, System.EventArgs e)
+		{
+			tabMain.SelectedIndex = 4;
+			cmbHealingFilter.SelectedIndex = 2;
+		}
+
+		private void btnGoWorkshopsAttended_Click(object sender, System.EventArgs e)
+		{
+			tabMain.SelectedIndex = 5;
+			cmbWorkshopFilter.SelectedIndex = 1;
+		}
+
+		private void btnGoWorkshopsGiven_Click(object sender, System.EventArgs e)
+		{
+			tabMain.SelectedIndex = 5;
+			cmbWorkshopFilter.SelectedIndex = 2;
+		}
+
+		/// <summary>
+		/// Shows the journey of a recent journeys item (its Tag holds the intJourneyID).
+		/// </summary>
+		private void mnuRecentJourney_Click(object sender, System.EventArgs e)
+		{
+			tabMain.SelectedIndex = 1;
+			UpdateSelected((int)((MenuItem)sender).Tag);
+		}
+
+		/// <summary>
+		/// Copies the database file (strDatabaseSetting is "Data Source=file;") to the file chosen.
+		/// </summary>
+		private void mnuBackup_Click(object sender, System.EventArgs e)
+		{
+			if (saveDialog.ShowDialog() == DialogResult.OK)
+				System.IO.File.Copy(strDatabaseSetting.Substring(12).TrimEnd(';'), saveDialog.FileName, true);
+		}
+
+		/// <summary>
+		/// Puts the chosen backup in place of the database file and reopens it as after the upgrade.
+		/// </summary>
+		private void mnuRestore_Click(object sender, System.EventArgs e)
+		{
+			if (openFile.ShowDialog() != DialogResult.OK)
+				return;
+			cnConnection.Dispose();
+			System.IO.File.Copy(openFile.FileName, strDatabaseSetting.Substring(12).TrimEnd(';'), true);
+			//keep the chosen journeyer, which InitAfterLoad reads from the settings file
+			SetSetting("UserID", SelectedJourneyerID.ToString());
+			WriteSettingsFile();
+			SetupAllConnections();
+			InitAfterLoad();
+			UpdateJourneysMenu();
+		}
+
+		private void mnuHealingTypes_Click(object sender, System.EventArgs e)
+		{
+			frmSelectType frmSelectTypeForm = new frmSelectType();
+			frmSelectTypeForm.strConnection = strConnectionString;
+			frmSelectTypeForm.strTable = "tblHealingType";
+			frmSelectTypeForm.strIDColumn = "intHealingTypeID";
+			frmSelectTypeForm.strRelatedTable = "tblHealing";
+			frmSelectTypeForm.strError = "Cannot delete Healing Type, there are Healing(s) that require it.";
+			frmSelectTypeForm.Text = "Healing Types";
+			frmSelectTypeForm.ShowDialog();
+		}
+
+		private void mnuWorkshops_Click(object sender, System.EventArgs e)
+		{
+			frmSelectType frmSelectTypeForm = new frmSelectType();
+			frmSelectTypeForm.strConnection = strConnectionString;
+			frmSelectTypeForm.strTable = "tblWorkshopType";
+			frmSelectTypeForm.strIDColumn = "intWorkshopTypeID";
+			frmSelectTypeForm.strRelatedTable = "tblWorkshop";
+			frmSelectTypeForm.strError = "Cannot delete Workshop Type, there are Workshop(s) that require it.";
+			frmSelectTypeForm.Text = "Workshop Types";
+			frmSelectTypeForm.ShowDialog();
 		}
 
 		/// <summary>

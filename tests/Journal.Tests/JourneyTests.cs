@@ -132,6 +132,8 @@ public class JourneyTests : JournalTest
 	[InlineData("mnuTypes_Click", "SELECT strType FROM tblType")]
 	[InlineData("mnuPoints_Click", "SELECT strPointType FROM tblPointType")]
 	[InlineData("mnuMemberTypes_Click", "SELECT strCastType FROM tblCastType")]
+	[InlineData("mnuHealingTypes_Click", "SELECT strType FROM tblHealingType")]
+	[InlineData("mnuWorkshops_Click", "SELECT strType FROM tblWorkshopType")]
 	public void TypeIsAddedRenamedAndDeleted(string strMenu, string strSelect)
 	{
 		var main = Main();
