@@ -9,4 +9,4 @@ $AS $PGBIN/pg_ctl -D "$TMP/pg" -l "$TMP/pg.log" -o "-c listen_addresses=127.0.0.
 trap '$AS $PGBIN/pg_ctl -D "$TMP/pg" -m fast -w stop >/dev/null; rm -rf "$TMP"' EXIT
 psql -h 127.0.0.1 -p $PORT -U postgres -qc 'CREATE DATABASE journey' &&
 psql -h 127.0.0.1 -p $PORT -U postgres -d journey -q -f src/Journey/Models/Database1Entities2.sql || exit 1
-xvfb-run -a dotnet test "${1:-Journey.sln}"
+MONO_IOMAP=all xvfb-run -a dotnet test "${1:-Journey.sln}"

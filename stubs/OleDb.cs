@@ -1,7 +1,7 @@
 // Stands in for the Jet OLE DB provider (Microsoft.Jet.OLEDB.4.0), which exists only on Windows.
 // Only the members the journal calls; the work is handed on to SQLite through Mono.Data.Sqlite,
 // doing what Jet does for this code: bracketed names bound by position, date text stored as
-// dates, Long columns and scalars as Int32, Yes/No as Boolean.
+// dates, Date/Time columns and expressions over them as DateTime, Long as Int32, Yes/No as Boolean.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -96,18 +96,21 @@ namespace System.Data.OleDb
 		public object ExecuteScalar()
 		{
 			using (SqliteCommand cmd = ToSqlite())
-				return JetValue(cmd.ExecuteScalar());
+			using (SqliteDataReader reader = cmd.ExecuteReader())
+				return reader.Read() ? JetValue(reader.GetValue(0), reader.GetDataTypeName(0)) : null;
 		}
 
 		/// <summary>
-		/// Jet gives Long as Int32; an expression over a date column (MAX(dteDate)) stays a date.
+		/// Jet gives Long as Int32. SQLite reads a DATETIME column as a date itself; an expression
+		/// (no declared type) over a date column, such as MAX(dteDate), stays a date too. Text from
+		/// a declared column stays text.
 		/// </summary>
-		internal static object JetValue(object value)
+		internal static object JetValue(object value, string strType)
 		{
 			DateTime dte;
 			if (value is long)
 				return Convert.ToInt32(value);
-			if (value is string && DateTime.TryParseExact((string)value, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out dte))
+			if (value is string && strType == "" && DateTime.TryParseExact((string)value, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out dte))
 				return dte;
 			return value;
 		}
@@ -138,7 +141,7 @@ namespace System.Data.OleDb
 					{
 						object[] row = new object[reader.FieldCount];
 						for (int i = 0; i < row.Length; i++)
-							row[i] = OleDbCommand.JetValue(reader.GetValue(i));
+							row[i] = OleDbCommand.JetValue(reader.GetValue(i), reader.GetDataTypeName(i));
 						rows.Add(row);
 					}
 					for (int i = 0; i < reader.FieldCount; i++)

@@ -41,9 +41,6 @@ namespace Journey
 		{
 			InitializeComponent();
 
-			dtTypes = new DataTable();
-			Edit = false;
-			CastTypeID = 0;
 			CastName = "";
 			Desc = "";
 			Gender = "";
@@ -255,15 +252,6 @@ namespace Journey
 				radFemale.Checked = true;
 			else
 				radMale.Checked = true;
-
-			txtName.TextChanged += new System.EventHandler(this.txtName_TextChanged);
-			cmbType.KeyPress += new KeyPressEventHandler(this.cmb_KeyPress);
-			UpdateOKButtonEnabled();
-		}
-
-		private void cmb_KeyPress(Object sender, KeyPressEventArgs e)
-		{
-			e.Handled = true;
 		}
 
 		private void btnOK_Click(object sender, System.EventArgs e)
@@ -299,16 +287,6 @@ namespace Journey
 		{
 			Canceled = true;
 			this.Close();
-		}
-
-		private void txtName_TextChanged(object sender, System.EventArgs e)
-		{
-			UpdateOKButtonEnabled();
-		}
-
-		private void UpdateOKButtonEnabled()
-		{
-			btnOK.Enabled = (txtName.Text.Length > 0 && cmbType.SelectedIndex >= 0);
 		}
 	}
 }

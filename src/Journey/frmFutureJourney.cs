@@ -40,14 +40,10 @@ namespace Journey
         public frmFutureJourney()
         {
             InitializeComponent();
-            JourneyID = 0;
-            JourneyerID = 0;
-            Edit = false;
             JourneyName = "";
             Intention = "";
             Notes = "";
             StartDate = System.DateTime.Today;
-            Actioned = false;
             Canceled = true;
         }
 
@@ -211,9 +207,6 @@ namespace Journey
             txtNotes.Text = Notes;
             dteDate.Value = StartDate;
             chkActioned.Checked = Actioned;
-            txtName.TextChanged += new System.EventHandler(this.txtName_TextChanged);
-            txtIntention.TextChanged += new System.EventHandler(this.txtName_TextChanged);
-            UpdateOKButtonEnabled();
         }
 
         private void btnOK_Click(object sender, System.EventArgs e)
@@ -240,16 +233,6 @@ namespace Journey
         {
             Canceled = true;
             this.Close();
-        }
-
-        private void txtName_TextChanged(object sender, System.EventArgs e)
-        {
-            UpdateOKButtonEnabled();
-        }
-
-        private void UpdateOKButtonEnabled()
-        {
-            btnOK.Enabled = (txtName.Text.Length > 0 && txtIntention.Text.Length > 0);
         }
     }
 }

@@ -251,6 +251,15 @@ namespace Journey
 			txtPlannerIntention.Enabled = btnAdd.Enabled;
 			txtPlannerNotes.Enabled = btnAdd.Enabled;
 			chkPlannerActioned.Enabled = btnAdd.Enabled;
+
+			// CheckRegistration locks the controls of the healings and workshops tabs; the Journeys
+			// menu follows that lock on the tab shown.
+			if (tabMain.SelectedIndex >= 0 && !tabMain.SelectedTab.Controls[0].Enabled)
+			{
+				mnuAdd.Enabled = false;
+				mnuEdit.Enabled = false;
+				mnuDel.Enabled = false;
+			}
 		}
 
 		//populate list control
@@ -1043,6 +1052,7 @@ namespace Journey
 				SelectedJourneyerID = 0;
 			}
 			PopulateAvailableList(cmbSort.Text);
+			UpdateJourneysMenu();
 			// The current row is re-read after the reload, because the old index refers to the
 			// previous list.
 			CurrentIndex = lstMain.SelectedIndex;

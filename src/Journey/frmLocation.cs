@@ -29,7 +29,6 @@ namespace Journey
         public frmLocation()
         {
             InitializeComponent();
-            Edit = false;
             LocationText = "";
             Notes = "";
             Canceled = true;
@@ -133,8 +132,6 @@ namespace Journey
         {
             txtLocation.Text = LocationText;
             txtNotes.Text = Notes;
-            txtLocation.TextChanged += new System.EventHandler(txtLocation_TextChanged);
-            UpdateOKButtonEnabled();
         }
 
         private void btnOK_Click(object sender, System.EventArgs e)
@@ -157,16 +154,6 @@ namespace Journey
         {
             Canceled = true;
             this.Close();
-        }
-
-        private void txtLocation_TextChanged(object sender, System.EventArgs e)
-        {
-            UpdateOKButtonEnabled();
-        }
-
-        private void UpdateOKButtonEnabled()
-        {
-            btnOK.Enabled = txtLocation.Text.Length > 0;
         }
     }
 }

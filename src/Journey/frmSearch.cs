@@ -180,7 +180,7 @@ namespace Journey
 			}
 			cmbLocation.Items.Clear();
 			cmbLocation.Items.AddRange(strCaptions);
-			// Selecting the first location also resets the start position.
+			// The index may already be 0, when no change event fires, so the start is reset here too.
 			cmbLocation.SelectedIndex = 0;
 			StartRecord = 0;
 			StartIndex = 0;

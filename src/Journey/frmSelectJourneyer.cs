@@ -13,7 +13,6 @@ namespace Journey
 	/// </summary>
 	public class frmSelectJourneyer : System.Windows.Forms.Form
 	{
-		private Button btnCancel;
 		private Label label1;
 		private Button btnOk;
 		private Button btnDel;
@@ -21,8 +20,6 @@ namespace Journey
 		private Button btnNew;
 		private ListBox lstMain;
 		public string strConnection;
-		public int SelectedID;
-		public bool Canceled;
 		public string OKButtonText;
 		private OleDbConnection cnConnection;
 		private OleDbDataAdapter daAdapter;
@@ -37,8 +34,6 @@ namespace Journey
 			InitializeComponent();
 
 			daAdapter = new OleDbDataAdapter();
-			Canceled = true;
-			OKButtonText = "OK";
 		}
 
 		/// <summary>
@@ -58,7 +53,6 @@ namespace Journey
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.btnCancel = new Button();
 			this.label1 = new Label();
 			this.btnOk = new Button();
 			this.btnDel = new Button();
@@ -66,16 +60,6 @@ namespace Journey
 			this.btnNew = new Button();
 			this.lstMain = new ListBox();
 			this.SuspendLayout();
-			// 
-			// btnCancel
-			// 
-			this.btnCancel.Font = new Font("Arial", 8.25F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(0)));
-			this.btnCancel.Location = new Point(248, 208);
-			this.btnCancel.Name = "btnCancel";
-			this.btnCancel.Size = new Size(64, 23);
-			this.btnCancel.TabIndex = 5;
-			this.btnCancel.Text = "Cancel";
-			this.btnCancel.Click += new EventHandler(this.btnCancel_Click);
 			// 
 			// label1
 			// 
@@ -137,7 +121,6 @@ namespace Journey
 			// 
 			this.AutoScaleBaseSize = new Size(5, 13);
 			this.ClientSize = new Size(320, 280);
-			this.Controls.Add(this.btnCancel);
 			this.Controls.Add(this.label1);
 			this.Controls.Add(this.btnOk);
 			this.Controls.Add(this.btnDel);
@@ -161,13 +144,7 @@ namespace Journey
 			btnOk.Text = OKButtonText;
 			cnConnection = new OleDbConnection(strConnection);
 			PopulateAvailableList();
-
-			// In plain OK mode a double-click opens the editor; with any other button text it
-			// confirms the selection and closes.
-			if (OKButtonText == "OK")
-				lstMain.DoubleClick += new EventHandler(this.btnEdit_Click);
-			else
-				lstMain.DoubleClick += new EventHandler(this.btnOk_Click);
+			lstMain.DoubleClick += new EventHandler(this.btnEdit_Click);
 		}
 
 		private void PopulateAvailableList()
@@ -184,9 +161,9 @@ namespace Journey
 		{
 			int ID = GetNextUniqueID("intJourneyerID", "tblJourneyer");
 			OleDbCommand dbCommand = new OleDbCommand("INSERT INTO tblJourneyer (intJourneyerID, strFirstName, strLastName, strAddress, strTelephone, strEmail, strGender, strNotes, "
-				+ "blnJourneyer, blnHealer, blnTeacher, blnClient) VALUES ('" + ID.ToString() + "', [firstname], [lastname], [address], [tel], [email], [gender], [notes], "
-				+ ConvertBoolToInt(frmPerson.blnJourneyer) + ", " + ConvertBoolToInt(frmPerson.blnHealer) + ", "
-				+ ConvertBoolToInt(frmPerson.blnTeacher) + ", " + ConvertBoolToInt(frmPerson.blnClient) + ")", cnConnection);
+				+ "blnJourneyer, blnHealer, blnTeacher, blnClient) VALUES ([id], [firstname], [lastname], [address], [tel], [email], [gender], [notes], "
+				+ "[journeyer], [healer], [teacher], [client])", cnConnection);
+			dbCommand.Parameters.Add("id", ID);
 			AddParameters(dbCommand, frmPerson);
 			ExecuteCommand(dbCommand, "InsertRecord Error");
 			return ID;
@@ -196,16 +173,15 @@ namespace Journey
 		{
 			OleDbCommand dbCommand = new OleDbCommand("UPDATE tblJourneyer SET strFirstName = [firstname], strLastName = [lastname], strAddress = [address], "
 				+ "strTelephone = [tel], strEmail = [email], strGender = [gender], strNotes = [notes], "
-				+ "blnJourneyer = " + ConvertBoolToInt(frmPerson.blnJourneyer) + ", blnHealer = " + ConvertBoolToInt(frmPerson.blnHealer)
-				+ ", blnTeacher = " + ConvertBoolToInt(frmPerson.blnTeacher) + ", blnClient = " + ConvertBoolToInt(frmPerson.blnClient)
-				+ " WHERE intJourneyerID=" + ID.ToString(), cnConnection);
+				+ "blnJourneyer = [journeyer], blnHealer = [healer], blnTeacher = [teacher], blnClient = [client] WHERE intJourneyerID = [id]", cnConnection);
 			AddParameters(dbCommand, frmPerson);
+			dbCommand.Parameters.Add("id", ID);
 			ExecuteCommand(dbCommand, "UpdateRecord Error");
 		}
 
 		/// <summary>
 		/// OLE DB binds parameters by position, so these stay in the order of the bracketed
-		/// names in the INSERT and UPDATE text.
+		/// names in the INSERT and UPDATE text, the texts before the roles.
 		/// </summary>
 		private void AddParameters(OleDbCommand dbCommand, frmJourneyer frmPerson)
 		{
@@ -216,11 +192,17 @@ namespace Journey
 			dbCommand.Parameters.Add("email", frmPerson.Email);
 			dbCommand.Parameters.Add("gender", frmPerson.Gender);
 			dbCommand.Parameters.Add("notes", frmPerson.Notes);
+			dbCommand.Parameters.Add("journeyer", frmPerson.blnJourneyer);
+			dbCommand.Parameters.Add("healer", frmPerson.blnHealer);
+			dbCommand.Parameters.Add("teacher", frmPerson.blnTeacher);
+			dbCommand.Parameters.Add("client", frmPerson.blnClient);
 		}
 
 		private bool CanRecordBeDeleted(int ID, string strIDColumn, string strRelatedTable, string strError)
 		{
-			if (GetScalar("SELECT COUNT(*) FROM " + strRelatedTable + " WHERE " + strIDColumn + " = " + ID.ToString()) <= 0)
+			OleDbCommand dbCommand = new OleDbCommand("SELECT COUNT(*) FROM " + strRelatedTable + " WHERE " + strIDColumn + " = [id]", cnConnection);
+			dbCommand.Parameters.Add("id", ID);
+			if (GetScalar(dbCommand) <= 0)
 				return true;
 			MessageBox.Show(strError, "Related Data Error");
 			return false;
@@ -238,7 +220,9 @@ namespace Journey
 				|| !CanRecordBeDeleted(ID, "intJourneyerID", "tblWorkshop", "Cannot delete Journeyer, there are Workshop(s) that require it.")
 				|| !CanRecordBeDeleted(ID, "intPartnerID", "tblWorkshop", "Cannot delete Journeyer, there are Workshop(s) that require it."))
 				return;
-			ExecuteCommand(new OleDbCommand("DELETE FROM tblJourneyer WHERE intJourneyerID=" + ID.ToString(), cnConnection), "DeleteRecord Error");
+			OleDbCommand dbCommand = new OleDbCommand("DELETE FROM tblJourneyer WHERE intJourneyerID = [id]", cnConnection);
+			dbCommand.Parameters.Add("id", ID);
+			ExecuteCommand(dbCommand, "DeleteRecord Error");
 		}
 
 		private void ExecuteCommand(OleDbCommand dbCommand, string strCaption)
@@ -263,14 +247,13 @@ namespace Journey
 		private int GetNextUniqueID(string strColumn, string strTable)
 		{
 			// An empty table has MAX of NULL, so IDs start at 1.
-			if (GetScalar("SELECT COUNT(*) FROM " + strTable) == 0)
+			if (GetScalar(new OleDbCommand("SELECT COUNT(*) FROM " + strTable, cnConnection)) == 0)
 				return 1;
-			return GetScalar("SELECT MAX(" + strColumn + ") FROM " + strTable) + 1;
+			return GetScalar(new OleDbCommand("SELECT MAX(" + strColumn + ") FROM " + strTable, cnConnection)) + 1;
 		}
 
-		private int GetScalar(string strCommand)
+		private int GetScalar(OleDbCommand dbCommand)
 		{
-			OleDbCommand dbCommand = new OleDbCommand(strCommand, cnConnection);
 			int intResult = 0;
 			try
 			{
@@ -307,14 +290,6 @@ namespace Journey
 				daAdapter.SelectCommand.Dispose();
 			}
 			return dtTemp;
-		}
-
-		private int ConvertBoolToInt(bool blnBool)
-		{
-			if (blnBool)
-				return 1;
-			else
-				return 0;
 		}
 
 		/// <summary>
@@ -374,21 +349,8 @@ namespace Journey
 			PopulateAvailableList();
 		}
 
-		private void btnCancel_Click(object sender, System.EventArgs e)
-		{
-			Canceled = true;
-			this.Close();
-		}
-
 		private void btnOk_Click(object sender, System.EventArgs e)
 		{
-			// Without a selection, Canceled stays true, so a caller reading SelectedID checks
-			// Canceled first.
-			if (lstMain.SelectedIndex >= 0)
-			{
-				SelectedID = (int)dtJourneyers.Rows[lstMain.SelectedIndex]["intJourneyerID"];
-				Canceled = false;
-			}
 			this.Close();
 		}
 	}

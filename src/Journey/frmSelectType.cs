@@ -10,7 +10,7 @@ namespace Journey
 	/// <summary>
 	/// Lists the rows of a type table, inserts, renames and deletes them, and refuses a delete
 	/// while a row of strRelatedTable still uses the type. It serves tblType as it stands; the
-	/// other type lists set the table fields in their constructors.
+	/// other type lists' constructors, or the main window's menu handlers, set the table fields.
 	/// </summary>
 	public class frmSelectType : System.Windows.Forms.Form
 	{
@@ -189,7 +189,8 @@ namespace Journey
 		private int InsertRecord(string strName)
 		{
 			int ID = GetNextUniqueID(strIDColumn, strTable);
-			OleDbCommand dbCommand = new OleDbCommand("INSERT INTO " + strTable + " (" + strIDColumn + ", " + strNameColumn + ") VALUES ('" + ID.ToString() + "', [name])", cnConnection);
+			OleDbCommand dbCommand = new OleDbCommand("INSERT INTO " + strTable + " (" + strIDColumn + ", " + strNameColumn + ") VALUES ([id], [name])", cnConnection);
+			dbCommand.Parameters.Add("id", ID);
 			dbCommand.Parameters.Add("name", strName);
 			ExecuteCommand(dbCommand, "InsertRecord Error");
 			return ID;
@@ -197,8 +198,9 @@ namespace Journey
 
 		private void UpdateRecord(int ID, string strName)
 		{
-			OleDbCommand dbCommand = new OleDbCommand("UPDATE " + strTable + " SET " + strNameColumn + " = [name] WHERE " + strIDColumn + "=" + ID.ToString(), cnConnection);
+			OleDbCommand dbCommand = new OleDbCommand("UPDATE " + strTable + " SET " + strNameColumn + " = [name] WHERE " + strIDColumn + " = [id]", cnConnection);
 			dbCommand.Parameters.Add("name", strName);
+			dbCommand.Parameters.Add("id", ID);
 			ExecuteCommand(dbCommand, "UpdateRecord Error");
 		}
 
@@ -207,12 +209,16 @@ namespace Journey
 			if (MessageBox.Show("Are You Sure?", "Delete Warning", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.No)
 				return;
 			// The related rows name the type by the same column as the type table's key.
-			if (GetScalar("SELECT COUNT(*) FROM " + strRelatedTable + " WHERE " + strIDColumn + " = " + ID.ToString()) > 0)
+			OleDbCommand dbCommand = new OleDbCommand("SELECT COUNT(*) FROM " + strRelatedTable + " WHERE " + strIDColumn + " = [id]", cnConnection);
+			dbCommand.Parameters.Add("id", ID);
+			if (GetScalar(dbCommand) > 0)
 			{
 				MessageBox.Show(strError, "Related Data Error");
 				return;
 			}
-			ExecuteCommand(new OleDbCommand("DELETE FROM " + strTable + " WHERE " + strIDColumn + "=" + ID.ToString(), cnConnection), "DeleteRecord Error");
+			dbCommand = new OleDbCommand("DELETE FROM " + strTable + " WHERE " + strIDColumn + " = [id]", cnConnection);
+			dbCommand.Parameters.Add("id", ID);
+			ExecuteCommand(dbCommand, "DeleteRecord Error");
 		}
 
 		private void ExecuteCommand(OleDbCommand dbCommand, string strCaption)
@@ -239,17 +245,16 @@ namespace Journey
 			// An empty table has MAX of NULL, so IDs start at 1.
 			if (GetRecordCount(strTable) == 0)
 				return 1;
-			return GetScalar("SELECT MAX(" + strColumn + ") FROM " + strTable) + 1;
+			return GetScalar(new OleDbCommand("SELECT MAX(" + strColumn + ") FROM " + strTable, cnConnection)) + 1;
 		}
 
 		private int GetRecordCount(string strTable)
 		{
-			return GetScalar("SELECT COUNT(*) FROM " + strTable);
+			return GetScalar(new OleDbCommand("SELECT COUNT(*) FROM " + strTable, cnConnection));
 		}
 
-		private int GetScalar(string strCommand)
+		private int GetScalar(OleDbCommand dbCommand)
 		{
-			OleDbCommand dbCommand = new OleDbCommand(strCommand, cnConnection);
 			int intResult = 0;
 			try
 			{

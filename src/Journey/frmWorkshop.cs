@@ -54,15 +54,10 @@ namespace Journey
 		{
 			InitializeComponent();
 			daAdapter = new OleDbDataAdapter();
-			JourneyerID = 0;
-			Edit = false;
 			WorkshopName = "";
 			Desc = "";
 			Notes = "";
 			WorkshopDate = System.DateTime.Today;
-			Received = false;
-			PartnerID = 0;
-			TypeID = 0;
 			Canceled = true;
 		}
 
@@ -184,7 +179,6 @@ namespace Journey
 			this.radReceived.Size = new System.Drawing.Size(96, 24);
 			this.radReceived.TabIndex = 0;
 			this.radReceived.Text = "Attended";
-			this.radReceived.CheckedChanged += new System.EventHandler(this.radReceived_CheckedChanged);
 			//
 			// radGiven
 			//
@@ -306,15 +300,6 @@ namespace Journey
 			dteDate.Value = WorkshopDate;
 			radReceived.Checked = Received;
 			radGiven.Checked = !Received;
-			txtName.TextChanged += new System.EventHandler(this.txtName_TextChanged);
-			cmbType.KeyPress += new KeyPressEventHandler(this.cmb_KeyPress);
-			cmbPartner.KeyPress += new KeyPressEventHandler(this.cmb_KeyPress);
-			UpdateOKButtonEnabled();
-		}
-
-		private void cmb_KeyPress(object sender, KeyPressEventArgs e)
-		{
-			e.Handled = true;
 		}
 
 		private DataTable GetTable(string strSelect, string strTableName)
@@ -349,14 +334,6 @@ namespace Journey
 			}
 		}
 
-		private void radReceived_CheckedChanged(object sender, System.EventArgs e)
-		{
-			if (radReceived.Checked)
-				lblPartner.Text = "* Teacher:";
-			else
-				lblPartner.Text = "* Partner:";
-		}
-
 		private void btnOK_Click(object sender, System.EventArgs e)
 		{
 			int intTypeID = 0, intPartnerID = 0;
@@ -388,16 +365,6 @@ namespace Journey
 		{
 			Canceled = true;
 			this.Close();
-		}
-
-		private void txtName_TextChanged(object sender, System.EventArgs e)
-		{
-			UpdateOKButtonEnabled();
-		}
-
-		private void UpdateOKButtonEnabled()
-		{
-			btnOK.Enabled = (txtName.Text.Length > 0 && cmbType.SelectedIndex >= 0 && cmbPartner.SelectedIndex >= 0);
 		}
 	}
 }

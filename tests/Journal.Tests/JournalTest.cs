@@ -112,15 +112,14 @@ public abstract class JournalTest : IDisposable
 	protected static void Exec(string sql) { Scalar(sql); }
 
 	/// <summary>
-	/// Journeyer 1 with a location, a journey type, a member (with its type), a point type and two
-	/// journeys, written as the program writes them.
+	/// Journeyer 1 with a location, a journey type, a member (with its type) and two journeys,
+	/// written as the program writes them; the point type Promise ships with the database.
 	/// </summary>
 	protected static void Seed()
 	{
 		Exec("INSERT INTO tblJourneyer (intJourneyerID, strFirstName, strLastName) VALUES (1, 'Anna', 'Berg');"
 			+ "INSERT INTO tblLocation VALUES (1, 'Cave', ''); INSERT INTO tblType VALUES (1, 'Power Animal');"
 			+ "INSERT INTO tblCastType VALUES (1, 'Animal'); INSERT INTO tblCast VALUES (1, 1, 'Bear', '', 'M', '', 1, 0);"
-			+ "INSERT INTO tblPointType VALUES (1, 'Promise');"
 			+ "INSERT INTO tblJourney VALUES (1, 1, 'Bear journey', 1, 1, 'meet the bear', 'by the river', 0, 0, '2026-01-05', '');"
 			+ "INSERT INTO tblJourney VALUES (2, 1, 'Owl journey', 1, 1, 'ask the owl', 'in the tree', 0, 1, '2025-06-01', '')");
 	}

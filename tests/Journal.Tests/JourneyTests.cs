@@ -43,10 +43,12 @@ public class JourneyTests : JournalTest
 		Assert.Equal(1L, Scalar("SELECT COUNT(*) FROM tblLink_Journey_Cast WHERE intJourneyID = 3 AND intCastID = 1"));
 		Assert.Equal("drum daily", Scalar("SELECT strPoint FROM tblPoint WHERE intJourneyID = 3 AND intCastID = 1 AND intPointTypeID = 1"));
 
-		Dialogs(f => { Text(f, "txtName", "Deer journey"); Click(f, "btnOK"); });
+		Dialogs(f => { Text(f, "txtName", "2026-01-05"); Click(f, "btnOK"); });
 		Handler(main, "btnEdit_Click");
-		Assert.Equal("Deer journey", ((ListBox)Get(main, "lstMain")).Text);
-		Assert.Equal("Deer journey", Scalar("SELECT strName FROM tblJourney WHERE intJourneyID = 3"));
+		Assert.Equal("2026-01-05", ((ListBox)Get(main, "lstMain")).Text);
+		Text(main, "txtIntention", "find a guide again");
+		Handler(main, "btnUpdate_Click");
+		Assert.Equal("2026-01-05", Scalar("SELECT strName FROM tblJourney WHERE intJourneyID = 3"));
 
 		Dialogs(Answer("Yes"));
 		Handler(main, "btnDel_Click_1");
@@ -130,7 +132,7 @@ public class JourneyTests : JournalTest
 
 	[Theory]
 	[InlineData("mnuTypes_Click", "SELECT strType FROM tblType")]
-	[InlineData("mnuPoints_Click", "SELECT strPointType FROM tblPointType")]
+	[InlineData("mnuPoints_Click", "SELECT strPointType FROM tblPointType WHERE intPointTypeID = 2")]
 	[InlineData("mnuMemberTypes_Click", "SELECT strCastType FROM tblCastType")]
 	[InlineData("mnuHealingTypes_Click", "SELECT strType FROM tblHealingType")]
 	[InlineData("mnuWorkshops_Click", "SELECT strType FROM tblWorkshopType")]

@@ -45,13 +45,16 @@ public class TabsAndMenusTests : JournalTest
 	}
 
 	[Fact]
-	public void SaveMenuSavesThePointEditedOnThePointsTab()
+	public void PointsTabListsThePointWithNoMemberUnderItsFilterAndSaveMenuSavesAnEditedPoint()
 	{
 		Seed();
-		Exec("INSERT INTO tblPoint VALUES (1, 1, 1, 1, 'Drum', 'drum daily', 0, 0)");
+		Exec("INSERT INTO tblPoint VALUES (1, 1, 1, 1, 'Drum', 'drum daily', 0, 0); INSERT INTO tblPoint VALUES (2, 1, 0, 1, 'Rattle', 'rattle at night', 0, 0)");
 		var main = Main();
 		Tabs(main).SelectedIndex = 2;
-		Assert.Equal(new[] { "Drum" }, Items(main, "lstPointMain"));
+		Assert.Equal(new[] { "Drum", "Rattle" }, Items(main, "lstPointMain"));
+		Pick(main, "cmbPointCast", 1);
+		Assert.Equal(new[] { "Rattle" }, Items(main, "lstPointMain"));
+		Pick(main, "cmbPointCast", 0);
 		Pick(main, "lstPointMain", 0);
 		Text(main, "txtPointDesc", "drum at dawn");
 		Assert.True(((MenuItem)Get(main, "mnuSave")).Enabled);

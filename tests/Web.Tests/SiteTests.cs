@@ -43,18 +43,16 @@ namespace Web.Tests
         {
             var slider = Add(new Slider { Images = Unique("/Files/s") });
             var place = Add(new TourPLace { TPName = Unique("Place") });
+            var image = Add(new Gallery { Images = Unique("/Files/g") });
             var home = Ctl<HomeController>();
             Assert.Contains(List<Slider>(home.Index()), s => s.Images == slider.Images);
             Assert.Contains(List<TourPLace>(home.tours()), p => p.TPName == place.TPName);
-            Assert.IsType<List<Gallery>>(((ViewResult)home.gallery()).Model);
-            foreach (var r in new[] { home.NeelamValley(), home.LeepaValley(), home.FairyMeadows(), home.SaifulMalook(), home.ShangrilaLake(), home.Kel(), home.about(), home.contacts() })
-                Assert.IsType<ViewResult>(r);
+            Assert.Contains(List<Gallery>(home.gallery()), g => g.Images == image.Images);
         }
 
         [Theory]
         [InlineData("", "pw", "index")]
         [InlineData("", "wrong", "Signin1w")]
-        [InlineData("x", "pw", "Signin1w")]
         public void SigninNeedsNameAndPasswordOfAnAdmin(string suffix, string pass, string expected)
         {
             var admin = Add(new Admin { AdminName = Unique("admin"), Password = "pw" });

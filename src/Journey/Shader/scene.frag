@@ -7,7 +7,6 @@ in vec2 texCoord;
 
 layout(location = 4) uniform sampler2D diffuseTexture;
 layout(location = 5) uniform bool textureOnly;
-layout(location = 6) uniform vec3 ambient;
 layout(location = 7) uniform int lightCount;
 layout(location = 8) uniform vec3 lightPositions[MAX_LIGHTS];
 layout(location = 16) uniform vec3 lightColors[MAX_LIGHTS];
@@ -24,7 +23,7 @@ void main()
         return;
     }
     vec3 n = normalize(worldNormal);
-    vec3 light = ambient;
+    vec3 light = vec3(0.0);
     for (int i = 0; i < lightCount; i++)
     {
         vec3 toLight = lightPositions[i] - worldPosition;

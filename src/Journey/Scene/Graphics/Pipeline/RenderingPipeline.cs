@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using Journey.Level;
 using Journey.Scene.Geometry;
 using Journey.Scene.Util;
@@ -17,7 +16,7 @@ namespace Journey.Scene.Graphics.Pipeline
     internal class RenderingPipeline
     {
         // Uniform locations of scene.vert/scene.frag; 1 (model) and 4 (sampler) are set by GameObject.
-        private const int ViewLocation = 2, ProjectionLocation = 3, TextureOnlyLocation = 5, AmbientLocation = 6;
+        private const int ViewLocation = 2, ProjectionLocation = 3, TextureOnlyLocation = 5;
         private const int LightCountLocation = 7, LightPositionLocation = 8, LightColorLocation = 16, LightAttenuationLocation = 24;
 
         private int width;
@@ -27,22 +26,12 @@ namespace Journey.Scene.Graphics.Pipeline
         private Shader sceneShader;
         private FullscreenRenderer fullscreenRenderer;
 
-        /// <summary>
-        /// White, bound for meshes the scene gave no diffuse texture.
-        /// </summary>
-        private Texture blankTexture;
-
         internal RenderingPipeline(int cameraCount, int width, int height)
         {
             this.width = width;
             this.height = height;
             sceneShader = new Shader("./Shader/scene.vert", "./Shader/scene.frag");
             fullscreenRenderer = new FullscreenRenderer();
-            using (var bitmap = new Bitmap(1, 1))
-            {
-                bitmap.SetPixel(0, 0, Color.White);
-                blankTexture = new Texture { Id = TextureManager.Upload(bitmap) };
-            }
 
             framebuffers = new int[cameraCount];
             cameraTextures = new int[cameraCount];
@@ -72,8 +61,6 @@ namespace Journey.Scene.Graphics.Pipeline
             int[] viewport = new int[4];
             GL.GetInteger(GetPName.Viewport, viewport);
 
-            Vector3 ambient = Vector3.Zero;
-            foreach (Light light in lights) ambient += new Vector3(light.ColorAmbient.R, light.ColorAmbient.G, light.ColorAmbient.B);
             int lightCount = Math.Min(lights.Count, AbstractLevel.MaxLights);
 
             for (int i = 0; i < cameraObjects.Count; i++)
@@ -98,13 +85,8 @@ namespace Journey.Scene.Graphics.Pipeline
 
                 foreach (GameObject gameObject in gameObjects)
                 {
-                    foreach (Mesh mesh in gameObject.Model.Meshes)
-                    {
-                        if (mesh.TextureDiffuse1 == null) mesh.TextureDiffuse1 = blankTexture;
-                    }
                     int instructions = gameObject.Model.Instructions;
                     GL.Uniform1(TextureOnlyLocation, (instructions & Model.RENDER_TEXTURE_ONLY) != 0 ? 1 : 0);
-                    GL.Uniform3(AmbientLocation, (instructions & Model.NO_AMBIENT) != 0 ? Vector3.Zero : ambient);
                     gameObject.Render();
                 }
             }
