@@ -2056,7 +2056,7 @@ namespace Journey
 			OleDbCommand cmdCount = new OleDbCommand(strSelect, cnConnection);
 			cmdCount.Parameters.Add("flag", blnFlag);
 			cmdCount.Parameters.Add("id", SelectedJourneyerID);
-			return GetScalar(cmdCount).ToString();
+			return (GetScalar(cmdCount) ?? 0).ToString();
 		}
 
 		private object GetScalar(OleDbCommand Command)
