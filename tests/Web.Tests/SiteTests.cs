@@ -28,6 +28,14 @@ namespace Web.Tests
 
         static string Action(ActionResult r) => (string)((RedirectToRouteResult)r).RouteValues["action"];
 
+        /// <summary>What the controller's own filter answers before the action runs; null lets it run.</summary>
+        static ActionResult Before(Controller c, string action)
+        {
+            var run = new ActionExecutingContext(c.ControllerContext, new ReflectedActionDescriptor(c.GetType().GetMethod(action), action, new ReflectedControllerDescriptor(c.GetType())), new Dictionary<string, object>());
+            ((IActionFilter)c).OnActionExecuting(run);
+            return run.Result;
+        }
+
         static IEnumerable<T> List<T>(ActionResult r) => (IEnumerable<T>)((ViewResult)r).Model;
 
         static T Add<T>(T row) where T : class
@@ -53,11 +61,14 @@ namespace Web.Tests
         [Theory]
         [InlineData("", "pw", "index")]
         [InlineData("", "wrong", "Signin1w")]
-        public void SigninNeedsNameAndPasswordOfAnAdmin(string suffix, string pass, string expected)
+        public void SigninNeedsNameAndPasswordOfAnAdminBeforeAdminPagesOpen(string suffix, string pass, string expected)
         {
             var admin = Add(new Admin { AdminName = Unique("admin"), Password = "pw" });
             Assert.Equal(expected, Action(Ctl<AdminController>("UserName", admin.AdminName + suffix, "Password", pass).Signin()));
-            Assert.Equal(admin.AdminName + suffix, ctx.Sess["username"]);
+            bool blnSignedIn = expected == "index";
+            Assert.Equal(blnSignedIn ? admin.AdminName + suffix : null, ctx.Sess["username"]);
+            ActionResult before = Before(Ctl<AdminController>(), "Delete");
+            Assert.Equal(blnSignedIn ? null : "Signin1", before == null ? null : Action(before));
         }
 
         [Fact]
@@ -117,12 +128,14 @@ namespace Web.Tests
         {
             ctx.Srv.Root = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
             Directory.CreateDirectory(Path.Combine(ctx.Srv.Root, "Files"));
-            string name = Guid.NewGuid() + ".png";
+            string name = Guid.NewGuid() + ".png", text = Guid.NewGuid() + ".txt";
             try
             {
+                ctx.Req.FileList.List.Add(new FakeFile(text, new byte[] { 4 }));
                 ctx.Req.FileList.List.Add(new FakeFile(name, new byte[] { 1, 2, 3 }));
                 Assert.Equal("Gallery", Action(Ctl<AdminController>().AddGallery()));
                 Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(ctx.Srv.Root, "Files", name)));
+                Assert.False(File.Exists(Path.Combine(ctx.Srv.Root, "Files", text)));
 
                 var g = List<Gallery>(Ctl<AdminController>().Gallery()).Single(x => x.Images == "/Files/" + name);
                 Assert.Equal("Gallery", Action(Ctl<AdminController>().DeleteGallery(g.Id)));

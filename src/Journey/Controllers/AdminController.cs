@@ -11,6 +11,14 @@ namespace journey.Controllers
         //
         // GET: /Admin/
 
+        // Only the sign-in pages and Logout open without a signed-in admin.
+        protected override void OnActionExecuting(ActionExecutingContext filterContext)
+        {
+            string action = filterContext.ActionDescriptor.ActionName;
+            if (Session["username"] == null && !action.StartsWith("Signin") && action != "Logout")
+                filterContext.Result = RedirectToAction("Signin1");
+        }
+
         public ActionResult Signin1()
         {
             return View();
@@ -156,11 +164,11 @@ namespace journey.Controllers
             var An = Request["UserName"];
               var pass = Request["Password"];
 
-              Session["username"] = An;
               var cond = de.Admins.Where(n=>n.AdminName== An).Where(n=>n.Password==pass);
 
             if(cond.Any())
             {
+                Session["username"] = An;
                 return RedirectToAction("index");
             }
             else
@@ -177,6 +185,9 @@ namespace journey.Controllers
             {
                 var file = Request.Files[i];
                 string fileName = System.IO.Path.GetFileName(file.FileName);
+                // Only images are kept: the folder is served with the site.
+                if (!new[] { ".jpg", ".jpeg", ".png", ".gif", ".bmp" }.Contains(System.IO.Path.GetExtension(fileName).ToLowerInvariant()))
+                    continue;
                 string path = "~/Files/" + fileName;
                 obj.Images = "/Files/" + fileName;
                 file.SaveAs(Server.MapPath(path));
