@@ -69,6 +69,8 @@ namespace Story.Tests
                 var keys = Assert.Single(models[2].Animations).PositionKeys;
                 Assert.Equal(new[] { 0.0, 4000.0 }, keys.Select(k => k.Item1));
                 Assert.Equal(new Vector3(1.5f, 0, 0), keys[1].Item2);
+                File.WriteAllText(path, File.ReadAllText(path).Replace("point>", "directional>"));
+                Assert.Equal(Light.LightSource.Sun, Assert.Single(SceneLoader.loadScene(path, new TextureManager())[1].Lights).LightSourceType);
             }
         }
 

@@ -38,8 +38,8 @@ namespace Journey.Scene.Util
 
         public static void SaveScreenshot(int width, int height, string filename)
         {
-            var screenshot = GrabScreenshot(width, height);
-            screenshot.Save(filename);
+            using (var screenshot = GrabScreenshot(width, height))
+                screenshot.Save(filename);
         }
     }
     

@@ -379,7 +379,7 @@ namespace Journey.Scene.Util
             // Types are matched by enum name. Any other name leaves LightSourceType at its
             // default.
             if (type.Equals("Point")) realLight.LightSourceType = Geometry.Light.LightSource.Point;
-            else if (type.Equals("Sun")) realLight.LightSourceType = Geometry.Light.LightSource.Sun;
+            else if (type.Equals("Directional")) realLight.LightSourceType = Geometry.Light.LightSource.Sun;
             else if (type.Equals("Spot")) realLight.LightSourceType = Geometry.Light.LightSource.Spot;
             else if (type.Equals("Hemi")) realLight.LightSourceType = Geometry.Light.LightSource.Hemi;
             else if (type.Equals("Area")) realLight.LightSourceType = Geometry.Light.LightSource.Area;
