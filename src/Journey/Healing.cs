@@ -175,7 +175,7 @@ namespace Journey
             }
             catch (System.SystemException e)
             {
-                MessageBox.Show("InsertRecord Error", e.Message);
+                MessageBox.Show(e.Message, "InsertRecord Error");
             }
             finally
             {
@@ -203,7 +203,7 @@ namespace Journey
             }
             catch (System.SystemException e)
             {
-                MessageBox.Show("UpdateRecord Error", e.Message);
+                MessageBox.Show(e.Message, "UpdateRecord Error");
             }
             finally
             {
@@ -223,7 +223,7 @@ namespace Journey
             }
             catch (SystemException e)
             {
-                MessageBox.Show("DeleteRecord Error", e.Message);
+                MessageBox.Show(e.Message, "DeleteRecord Error");
             }
             finally
             {
@@ -251,7 +251,7 @@ namespace Journey
                 }
                 catch (System.SystemException e)
                 {
-                    MessageBox.Show("GetNextUniqueID Error", e.Message);
+                    MessageBox.Show(e.Message, "GetNextUniqueID Error");
                 }
                 finally
                 {
@@ -282,7 +282,7 @@ namespace Journey
             }
             catch (System.SystemException e)
             {
-                MessageBox.Show("GetRecordCount Error", e.Message);
+                MessageBox.Show(e.Message, "GetRecordCount Error");
             }
             finally
             {
@@ -306,7 +306,7 @@ namespace Journey
             }
             catch (SystemException e)
             {
-                MessageBox.Show("GetTable Error", e.Message);
+                MessageBox.Show(e.Message, "GetTable Error");
             }
             finally
             {
@@ -572,6 +572,9 @@ namespace Journey
                     CurrentIndex = lstMain.SelectedIndex;//ensure the currentIndex has been updated corectly
                     ID = (int)dvHealings[CurrentIndex]["intHealingID"];
                     UpdateSelected(ID);
+                    // The refill may move that row or drop it from the filter, so CurrentIndex
+                    // follows the new selection.
+                    CurrentIndex = lstMain.SelectedIndex;
                     PreviewSaved();
                     UpdatePreviewControls();
                 }

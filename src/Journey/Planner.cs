@@ -173,7 +173,7 @@ namespace Journey
             }
             catch (SystemException exception)
             {
-                MessageBox.Show("InsertRecord Error", exception.Message);
+                MessageBox.Show(exception.Message, "InsertRecord Error");
             }
             finally
             {
@@ -199,7 +199,7 @@ namespace Journey
             }
             catch (SystemException exception)
             {
-                MessageBox.Show("UpdateRecord Error", exception.Message);
+                MessageBox.Show(exception.Message, "UpdateRecord Error");
             }
             finally
             {
@@ -220,7 +220,7 @@ namespace Journey
             }
             catch (SystemException exception)
             {
-                MessageBox.Show("DeleteRecord Error", exception.Message);
+                MessageBox.Show(exception.Message, "DeleteRecord Error");
             }
             finally
             {
@@ -244,7 +244,7 @@ namespace Journey
             }
             catch (SystemException exception)
             {
-                MessageBox.Show("GetNextUniqueID Error", exception.Message);
+                MessageBox.Show(exception.Message, "GetNextUniqueID Error");
             }
             finally
             {
@@ -276,7 +276,7 @@ namespace Journey
             }
             catch (SystemException exception)
             {
-                MessageBox.Show("GetRecordCount Error", exception.Message);
+                MessageBox.Show(exception.Message, "GetRecordCount Error");
             }
             finally
             {
@@ -298,7 +298,7 @@ namespace Journey
             }
             catch (SystemException exception)
             {
-                MessageBox.Show("GetTable Error", exception.Message);
+                MessageBox.Show(exception.Message, "GetTable Error");
             }
             finally
             {
@@ -359,6 +359,7 @@ namespace Journey
                 UpdateRecord(iID, dialog.JourneyerID, dialog.JourneyName, dialog.Intention, dialog.Actioned, dialog.StartDate, dialog.Notes);
                 UpdateSelected(iID);
             }
+            dialog.Dispose();
         }
 
         public void btnAdd_Click(object sender, EventArgs e)
@@ -389,6 +390,7 @@ namespace Journey
                 InsertRecord(iID, dialog.JourneyerID, dialog.JourneyName, dialog.Intention, dialog.Actioned, dialog.StartDate, dialog.Notes);
                 UpdateSelected(iID);
             }
+            dialog.Dispose();
         }
 
         public void btnDel_Click(object sender, EventArgs e)
@@ -533,6 +535,7 @@ namespace Journey
                     this.CurrentIndex = this.lstMain.SelectedIndex;
                     iID = (int)dvJourneys[CurrentIndex]["intFutureJourneyID"];
                     UpdateSelected(iID);
+                    this.CurrentIndex = this.lstMain.SelectedIndex;
                     // PreviewSaved runs before UpdatePreviewControls; refilling the boxes raises
                     // PreviewEdited, which sets the edited flag again.
                     PreviewSaved();

@@ -392,6 +392,7 @@ namespace Journey
 				//select the related table entry as the current one
 				PopulateAvailableList(GetFilterString());
 				SetSelectedPoint(tempID);
+				CurrentIndex=lstMain.SelectedIndex;
 				UpdatePreview();
 				PreviewSaved();
 				UpdatePreviewControls();

@@ -193,7 +193,7 @@ namespace Journey
 			}
 			catch(SystemException err) 
 			{
-				MessageBox.Show("InsertRecord Error", err.Message);
+				MessageBox.Show(err.Message, "InsertRecord Error");
 			}
 			finally 
 			{
@@ -227,7 +227,7 @@ namespace Journey
 			}
 			catch(SystemException err) 
 			{
-				MessageBox.Show("UpdateRecord Error", err.Message);
+				MessageBox.Show(err.Message, "UpdateRecord Error");
 			}
 			finally 
 			{
@@ -251,7 +251,7 @@ namespace Journey
 			}
 			catch(SystemException err) 
 			{
-				MessageBox.Show("DeleteRecord Error", err.Message);
+				MessageBox.Show(err.Message, "DeleteRecord Error");
 			}
 			finally 
 			{
@@ -283,7 +283,7 @@ namespace Journey
 			}
 			catch(SystemException err) 
 			{
-				MessageBox.Show("GetNextUniqueID Error", err.Message);
+				MessageBox.Show(err.Message, "GetNextUniqueID Error");
 			}
 			finally 
 			{
@@ -317,7 +317,7 @@ namespace Journey
 			}
 			catch(SystemException err) 
 			{
-				MessageBox.Show("GetRecordCount Error", err.Message);
+				MessageBox.Show(err.Message, "GetRecordCount Error");
 			}
 			finally 
 			{
@@ -340,7 +340,7 @@ namespace Journey
 			}
 			catch(SystemException err) 
 			{
-				MessageBox.Show("GetTable Error", err.Message);
+				MessageBox.Show(err.Message, "GetTable Error");
 			}
 			finally 
 			{
@@ -410,6 +410,7 @@ namespace Journey
 				UpdateRecord(id, frmW.JourneyerID, frmW.WorkshopName, frmW.Desc, frmW.Notes, frmW.Received, frmW.WorkshopDate, frmW.PartnerID, frmW.TypeID);
 				UpdateSelected(id);
 			}
+			frmW.Dispose();
 		}
 
 		public void btnAdd_Click(object sender, EventArgs e) 
@@ -448,6 +449,7 @@ namespace Journey
 				InsertRecord(intNewID, frmW.JourneyerID, frmW.WorkshopName, frmW.Desc, frmW.Notes, frmW.Received, frmW.WorkshopDate, frmW.PartnerID, frmW.TypeID);
 				UpdateSelected(intNewID);
 			}
+			frmW.Dispose();
 		}
 
 		public void btnDel_Click(object sender, EventArgs e) 
@@ -632,6 +634,9 @@ namespace Journey
 					// just saved when the save was triggered by moving to another entry.
 					id = (int)dvWorkshops[CurrentIndex]["intWorkshopID"];
 					UpdateSelected(id);
+					// The reload may move that row or drop it from the filter, so CurrentIndex
+					// follows the new selection.
+					CurrentIndex = this.lstMain.SelectedIndex;
 					PreviewSaved();
 					UpdatePreviewControls();
 				}

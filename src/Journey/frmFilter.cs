@@ -511,8 +511,8 @@ namespace Journey
 				if (this.chkDate.Checked)
 					strFilter = strFilter + " AND dteDate >= #" + GetFriendlyDate(dteStart.Value) + "# AND dteDate <= #" + GetFriendlyDate(dteEnd.Value) + "#";
 
-                // create the select using the filter
-                strSQL = "SELECT * FROM tblJourney WHERE " + strFilter;
+                // create the select using the filter; with no journeyer condition the first " AND " goes
+                strSQL = "SELECT * FROM tblJourney WHERE " + (strFilter.StartsWith(" AND ") ? strFilter.Substring(5) : strFilter);
 				
 				// get a new table, discarding the old one
 				if (this.ResultTable != null)

@@ -497,7 +497,7 @@ namespace Journey
 			}
 			catch(Exception ex)
 			{
-				MessageBox.Show("frmJourney_Load Error", ex.Message);
+				MessageBox.Show(ex.Message, "frmJourney_Load Error");
 			}
 
 			// Add TextChanged Event Handler To Textboxes
@@ -632,7 +632,7 @@ namespace Journey
 			}
 			catch(SystemException eSys)
 			{
-				MessageBox.Show("InsertRecord Error", eSys.Message);
+				MessageBox.Show(eSys.Message, "InsertRecord Error");
 			}
 			finally
 			{
@@ -651,6 +651,13 @@ namespace Journey
 				cnConnection = new OleDbConnection(strConnection);
 
 			DeleteRecord("DELETE FROM tblLink_Journey_Cast WHERE intJourneyID=" + JourneyID.ToString());
+			// The journey's points are its child rows too.
+			OleDbCommand cmPoints = new OleDbCommand("DELETE FROM tblPoint WHERE intJourneyID=[id]", cnConnection);
+			cmPoints.Parameters.Add("id", JourneyID);
+			cnConnection.Open();
+			cmPoints.ExecuteNonQuery();
+			cmPoints.Dispose();
+			cnConnection.Close();
 		}
 
 		private void DeleteCastRecord(int JourneyID, int ID)
@@ -673,7 +680,7 @@ namespace Journey
 			}
 			catch(SystemException eSys)
 			{
-				MessageBox.Show("DeleteAnimalRecord Error", eSys.Message);
+				MessageBox.Show(eSys.Message, "DeleteAnimalRecord Error");
 			}
 			finally
 			{
@@ -709,7 +716,7 @@ namespace Journey
 			}
 			catch(SystemException eSys)
 			{
-				MessageBox.Show("CountRecords Error", eSys.Message);
+				MessageBox.Show(eSys.Message, "CountRecords Error");
 			}
 			finally
 			{
@@ -733,7 +740,7 @@ namespace Journey
 			}
 			catch(SystemException eSys)
 			{
-				MessageBox.Show("GetTable Error", eSys.Message);
+				MessageBox.Show(eSys.Message, "GetTable Error");
 			}
 			finally
 			{
@@ -767,6 +774,7 @@ namespace Journey
 				this.PopulateCastList();
 				this.UpdatePointCastButtons();				
 			}
+			sa.Dispose();
 		}
 
 		private void btnDelAnimal_Click(object sender, System.EventArgs e)
@@ -905,6 +913,7 @@ namespace Journey
 				ID = this.InsertPointRecord(fp.JourneyID, fp.CastID, fp.PointTypeID, fp.PointName, fp.Desc, fp.PointClosed, fp.Important);
 				this.UpdateSelectedPoint(ID);
 			}
+			fp.Dispose();
 		}
 
 		private void btnEditPoint_Click(object sender, System.EventArgs e)
@@ -933,6 +942,7 @@ namespace Journey
 				this.UpdatePointRecord(PointID, fp.JourneyID, fp.CastID, fp.PointTypeID, fp.PointName, fp.Desc, fp.PointClosed, fp.Important);
 				this.UpdateSelectedPoint(PointID);
 			}
+			fp.Dispose();
 		}
 
 		private void btnDelPoint_Click(object sender, System.EventArgs e)
@@ -996,7 +1006,7 @@ namespace Journey
 			}
 			catch(SystemException eSys)
 			{
-				MessageBox.Show("InsertPointRecord Error", eSys.Message);
+				MessageBox.Show(eSys.Message, "InsertPointRecord Error");
 			}
 			finally
 			{
@@ -1027,7 +1037,7 @@ namespace Journey
 			}
 			catch(SystemException eSys)
 			{
-				MessageBox.Show("UpdatePointRecord Error", eSys.Message);
+				MessageBox.Show(eSys.Message, "UpdatePointRecord Error");
 			}
 			finally
 			{
@@ -1065,7 +1075,7 @@ namespace Journey
 			}
 			catch(SystemException eSys)
 			{
-				MessageBox.Show("DeletePointRecord Error", eSys.Message);
+				MessageBox.Show(eSys.Message, "DeletePointRecord Error");
 			}
 			finally
 			{
@@ -1093,7 +1103,7 @@ namespace Journey
 			}
 			catch(SystemException eSys)
 			{
-				MessageBox.Show("GetNextUniqueID Error", eSys.Message);
+				MessageBox.Show(eSys.Message, "GetNextUniqueID Error");
 			}
 			finally
 			{
@@ -1121,7 +1131,7 @@ namespace Journey
 			}
 			catch(SystemException eSys)
 			{
-				MessageBox.Show("GetRecordCount Error", eSys.Message);
+				MessageBox.Show(eSys.Message, "GetRecordCount Error");
 			}
 			finally
 			{

@@ -421,7 +421,7 @@ namespace Journey
 			catch(System.SystemException e)
 			{
 				//error catching
-				MessageBox.Show("InsertAnimalRecord Error", e.Message);
+				MessageBox.Show(e.Message, "InsertAnimalRecord Error");
 			}
 			finally
 			{
@@ -475,7 +475,7 @@ namespace Journey
 			catch(System.SystemException e)
 			{
 				//error catching
-				MessageBox.Show("UpdateAnimalRecord Error", e.Message);
+				MessageBox.Show(e.Message, "UpdateAnimalRecord Error");
 			}
 			finally
 			{
@@ -505,7 +505,7 @@ namespace Journey
 			catch(System.SystemException e)
 			{
 				//error catching
-				MessageBox.Show("DeleteAnimalRecord Error", e.Message);
+				MessageBox.Show(e.Message, "DeleteAnimalRecord Error");
 			}
 			finally
 			{
@@ -539,7 +539,7 @@ namespace Journey
 			catch(System.SystemException e)
 			{
 				//error catching
-				MessageBox.Show("GetNextUniqueID Error", e.Message);
+				MessageBox.Show(e.Message, "GetNextUniqueID Error");
 			}
 			finally
 			{
@@ -577,7 +577,7 @@ namespace Journey
 			catch(System.SystemException e)
 			{
 				//error catching
-				MessageBox.Show("GetRecordCount Error", e.Message);
+				MessageBox.Show(e.Message, "GetRecordCount Error");
 			}
 			finally
 			{
@@ -602,7 +602,7 @@ namespace Journey
 			}
 			catch(System.SystemException e)
 			{
-				MessageBox.Show("GetTable Error", e.Message);
+				MessageBox.Show(e.Message, "GetTable Error");
 			}
 			finally
 			{
@@ -674,6 +674,7 @@ namespace Journey
 					frmJourneyForm.StartDate, frmJourneyForm.Notes);
 				UpdateSelected(ID);
 			}
+			frmJourneyForm.Dispose();
 		}
 
 		private void btnAdd_Click_1(object sender, System.EventArgs e)
@@ -713,6 +714,7 @@ namespace Journey
 					frmJourneyForm.StartDate, frmJourneyForm.Notes);
 				UpdateSelected(ID);
 			}
+			frmJourneyForm.Dispose();
 		}
 
 		private void btnDel_Click_1(object sender, System.EventArgs e)
@@ -954,6 +956,7 @@ namespace Journey
 					if (frmFilterForm.ResultTable != null)
 						frmFilterForm.ApplyFilter();
 					UpdateSelected(intJourneyID);
+					CurrentIndex = lstMain.SelectedIndex;
 					PreviewSaved();
 					UpdatePreviewControls();
 				}

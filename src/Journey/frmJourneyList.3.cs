@@ -597,12 +597,11 @@ namespace Journey
                         + ConvertBoolToInt( closed ) + ", " + ConvertBoolToInt( followup )
                         + ", '" + date.ToShortDateString() + "',[notes])";
                     OleDbCommand cmdInsert = new OleDbCommand( command, cnNewDBConnection );
-                    // A DBNull in a text column fails the string cast and stops this table's copy
-                    // at that row. Earlier rows stay in the new file.
-                    cmdInsert.Parameters.Add( "name", (string)tblSource.Rows[i]["strName"] );
-                    cmdInsert.Parameters.Add( "intention", (string)tblSource.Rows[i]["strIntention"] );
-                    cmdInsert.Parameters.Add( "desc", (string)tblSource.Rows[i]["strDescription"] );
-                    cmdInsert.Parameters.Add( "notes", (string)tblSource.Rows[i]["strNotes"] );
+                    // A DBNull in a text column goes in as an empty text.
+                    cmdInsert.Parameters.Add( "name", tblSource.Rows[i]["strName"].ToString() );
+                    cmdInsert.Parameters.Add( "intention", tblSource.Rows[i]["strIntention"].ToString() );
+                    cmdInsert.Parameters.Add( "desc", tblSource.Rows[i]["strDescription"].ToString() );
+                    cmdInsert.Parameters.Add( "notes", tblSource.Rows[i]["strNotes"].ToString() );
                     cmdInsert.ExecuteNonQuery();
                     cmdInsert.Dispose();
                 }
@@ -636,7 +635,7 @@ namespace Journey
                 {
                     int id = (int)tblSource.Rows[i]["intCastID"];
                     int journeyerID = (int)tblSource.Rows[i]["intJourneyerID"];
-                    string gender = (string)tblSource.Rows[i]["strGender"];
+                    string gender = tblSource.Rows[i]["strGender"].ToString();
                     int castTypeID = (int)tblSource.Rows[i]["intCastTypeID"];
                     bool primary = (bool)tblSource.Rows[i]["blnPrimary"];
 
@@ -645,10 +644,10 @@ namespace Journey
                     command = "INSERT INTO tblCast (intCastID, intJourneyerID, strName, strDescription, strGender, strNotes, intCastTypeID, blnPrimary)"
                         + " VALUES ('" + id.ToString() + "', '" + journeyerID.ToString() + "', [name], [desc], [gender], [notes], '" + castTypeID.ToString() + "', " + ConvertBoolToInt( primary ) + ")";
                     OleDbCommand cmdInsert = new OleDbCommand( command, cnNewDBConnection );
-                    cmdInsert.Parameters.Add( "name", (string)tblSource.Rows[i]["strName"] );
-                    cmdInsert.Parameters.Add( "desc", (string)tblSource.Rows[i]["strDescription"] );
+                    cmdInsert.Parameters.Add( "name", tblSource.Rows[i]["strName"].ToString() );
+                    cmdInsert.Parameters.Add( "desc", tblSource.Rows[i]["strDescription"].ToString() );
                     cmdInsert.Parameters.Add( "gender", gender );
-                    cmdInsert.Parameters.Add( "notes", (string)tblSource.Rows[i]["strNotes"] );
+                    cmdInsert.Parameters.Add( "notes", tblSource.Rows[i]["strNotes"].ToString() );
                     cmdInsert.ExecuteNonQuery();
                     cmdInsert.Dispose();
                 }
@@ -685,7 +684,7 @@ namespace Journey
                     command = "INSERT INTO tblCastType (intCastTypeID, strCastType)"
                         + " VALUES ('" + id.ToString() + "', [name])";
                     OleDbCommand cmdInsert = new OleDbCommand( command, cnNewDBConnection );
-                    cmdInsert.Parameters.Add( "name", (string)tblSource.Rows[i]["strCastType"] );
+                    cmdInsert.Parameters.Add( "name", tblSource.Rows[i]["strCastType"].ToString() );
                     cmdInsert.ExecuteNonQuery();
                     cmdInsert.Dispose();
                 }
@@ -722,13 +721,13 @@ namespace Journey
                     command = "INSERT INTO tblJourneyer (intJourneyerID, strFirstName, strLastName, strAddress, strTelephone, strEmail, strGender, strNotes)"
                         + " VALUES ('" + id.ToString() + "', [firstname], [lastname], [address], [tel], [email], [gender], [notes])";
                     OleDbCommand cmdInsert = new OleDbCommand( command, cnNewDBConnection );
-                    cmdInsert.Parameters.Add( "firstname", (string)tblSource.Rows[i]["strFirstName"] );
-                    cmdInsert.Parameters.Add( "lastname", (string)tblSource.Rows[i]["strLastName"] );
-                    cmdInsert.Parameters.Add( "address", (string)tblSource.Rows[i]["strAddress"] );
-                    cmdInsert.Parameters.Add( "tel", (string)tblSource.Rows[i]["strTelephone"] );
-                    cmdInsert.Parameters.Add( "email", (string)tblSource.Rows[i]["strEmail"] );
-                    cmdInsert.Parameters.Add( "gender", (string)tblSource.Rows[i]["strGender"] );
-                    cmdInsert.Parameters.Add( "notes", (string)tblSource.Rows[i]["strNotes"] );
+                    cmdInsert.Parameters.Add( "firstname", tblSource.Rows[i]["strFirstName"].ToString() );
+                    cmdInsert.Parameters.Add( "lastname", tblSource.Rows[i]["strLastName"].ToString() );
+                    cmdInsert.Parameters.Add( "address", tblSource.Rows[i]["strAddress"].ToString() );
+                    cmdInsert.Parameters.Add( "tel", tblSource.Rows[i]["strTelephone"].ToString() );
+                    cmdInsert.Parameters.Add( "email", tblSource.Rows[i]["strEmail"].ToString() );
+                    cmdInsert.Parameters.Add( "gender", tblSource.Rows[i]["strGender"].ToString() );
+                    cmdInsert.Parameters.Add( "notes", tblSource.Rows[i]["strNotes"].ToString() );
                     cmdInsert.ExecuteNonQuery();
                     cmdInsert.Dispose();
                 }
@@ -798,8 +797,8 @@ namespace Journey
 
                     command = "INSERT INTO tblLocation (intLocationID, strLocation, strNotes) VALUES ('" + id.ToString() + "', [name], [notes])";
                     OleDbCommand cmdInsert = new OleDbCommand( command, cnNewDBConnection );
-                    cmdInsert.Parameters.Add( "name", (string)tblSource.Rows[i]["strLocation"] );
-                    cmdInsert.Parameters.Add( "notes", (string)tblSource.Rows[i]["strNotes"] );
+                    cmdInsert.Parameters.Add( "name", tblSource.Rows[i]["strLocation"].ToString() );
+                    cmdInsert.Parameters.Add( "notes", tblSource.Rows[i]["strNotes"].ToString() );
                     cmdInsert.ExecuteNonQuery();
                     cmdInsert.Dispose();
                 }
@@ -842,8 +841,8 @@ namespace Journey
                         + " VALUES ('" + id.ToString() + "', '" + castID.ToString() + "', '" + journeyID.ToString() + "', '" + pointTypeID.ToString() 
                         + "', [name], [point], " + ConvertBoolToInt( closed ) + ", " + ConvertBoolToInt( important ) + ")";
                     OleDbCommand cmdInsert = new OleDbCommand( command, cnNewDBConnection );
-                    cmdInsert.Parameters.Add( "name", (string)tblSource.Rows[i]["strName"] );
-                    cmdInsert.Parameters.Add( "point", (string)tblSource.Rows[i]["strPoint"] );
+                    cmdInsert.Parameters.Add( "name", tblSource.Rows[i]["strName"].ToString() );
+                    cmdInsert.Parameters.Add( "point", tblSource.Rows[i]["strPoint"].ToString() );
                     cmdInsert.ExecuteNonQuery();
                     cmdInsert.Dispose();
                 }

@@ -2070,7 +2070,7 @@ namespace Journey
 			}
 			catch (System.SystemException e)
 			{
-				MessageBox.Show("GetScalar Error", e.Message);
+				MessageBox.Show(e.Message, "GetScalar Error");
 			}
 			finally
 			{
@@ -2332,7 +2332,7 @@ namespace Journey
 						+ " VALUES ([id], [name])";
 					OleDbCommand cmdInsert = new OleDbCommand(command, cnNewDBConnection);
 					cmdInsert.Parameters.Add("id", id);
-					cmdInsert.Parameters.Add("name", (string)tblSource.Rows[i]["strPointType"]);
+					cmdInsert.Parameters.Add("name", tblSource.Rows[i]["strPointType"].ToString());
 					cmdInsert.ExecuteNonQuery();
 					cmdInsert.Dispose();
 				}
@@ -2370,7 +2370,7 @@ namespace Journey
 						+ " VALUES ([id], [name])";
 					OleDbCommand cmdInsert = new OleDbCommand(command, cnNewDBConnection);
 					cmdInsert.Parameters.Add("id", id);
-					cmdInsert.Parameters.Add("name", (string)tblSource.Rows[i]["strType"]);
+					cmdInsert.Parameters.Add("name", tblSource.Rows[i]["strType"].ToString());
 					cmdInsert.ExecuteNonQuery();
 					cmdInsert.Dispose();
 				}

@@ -170,7 +170,7 @@ namespace Journey
             {
                 // On failure the ID is still returned, so the caller selects an ID that may not
                 // exist.
-                System.Windows.Forms.MessageBox.Show("InsertRecord Error", ex.Message);
+                System.Windows.Forms.MessageBox.Show(ex.Message, "InsertRecord Error");
             }
             finally
             {
@@ -197,7 +197,7 @@ namespace Journey
             }
             catch (System.SystemException ex)
             {
-                System.Windows.Forms.MessageBox.Show("UpdateRecord Error", ex.Message);
+                System.Windows.Forms.MessageBox.Show(ex.Message, "UpdateRecord Error");
             }
             finally
             {
@@ -229,7 +229,7 @@ namespace Journey
             }
             catch (System.SystemException ex)
             {
-                MessageBox.Show("CanRecordBeDeleted Error", ex.Message);
+                MessageBox.Show(ex.Message, "CanRecordBeDeleted Error");
             }
             finally
             {
@@ -258,7 +258,7 @@ namespace Journey
             }
             catch (System.SystemException ex)
             {
-                MessageBox.Show("DeleteRecord Error", ex.Message);
+                MessageBox.Show(ex.Message, "DeleteRecord Error");
             }
             finally
             {
@@ -283,7 +283,7 @@ namespace Journey
             }
             catch (System.SystemException ex)
             {
-                MessageBox.Show("GetNextUniqueID Error", ex.Message);
+                MessageBox.Show(ex.Message, "GetNextUniqueID Error");
             }
             finally
             {
@@ -305,7 +305,7 @@ namespace Journey
             }
             catch (System.SystemException ex)
             {
-                MessageBox.Show("GetRecordCount Error", ex.Message);
+                MessageBox.Show(ex.Message, "GetRecordCount Error");
             }
             finally
             {
@@ -327,7 +327,7 @@ namespace Journey
             }
             catch (System.SystemException ex)
             {
-                MessageBox.Show("GetTable Error", ex.Message);
+                MessageBox.Show(ex.Message, "GetTable Error");
             }
             finally
             {
@@ -371,6 +371,7 @@ namespace Journey
                 int ID = InsertRecord(frmLocation.LocationText, frmLocation.Notes);
                 UpdateSelected(ID);
             }
+            frmLocation.Dispose();
         }
 
         private void btnEdit_Click(object sender, System.EventArgs e)
@@ -384,14 +385,14 @@ namespace Journey
 
             frmLocation.Edit = true;
             frmLocation.LocationText = (string)dtTable.Rows[lstMain.SelectedIndex]["strLocation"];
-            // A DBNull strNotes makes this cast throw.
-            frmLocation.Notes = (string)dtTable.Rows[lstMain.SelectedIndex]["strNotes"];
+            frmLocation.Notes = dtTable.Rows[lstMain.SelectedIndex]["strNotes"].ToString();
             frmLocation.ShowDialog();
             if (frmLocation.Canceled == false)
             {
                 UpdateRecord(ID, frmLocation.LocationText, frmLocation.Notes);
                 UpdateSelected(ID);
             }
+            frmLocation.Dispose();
         }
 
         private void btnDel_Click(object sender, System.EventArgs e)

@@ -276,7 +276,7 @@ namespace Journey
             }
             catch (System.SystemException ex)
             {
-                MessageBox.Show("GetTable Error", ex.Message);
+                MessageBox.Show(ex.Message, "GetTable Error");
             }
             finally
             {
@@ -333,11 +333,15 @@ namespace Journey
                 txtPoint.Focus();
                 return;
             }
+            // With no point types there is none to choose, so the dialog stays open too.
+            if (cmbType.SelectedIndex < 0)
+            {
+                cmbType.Focus();
+                return;
+            }
             if (cmbCast.SelectedIndex > 0)
                 CastMemberID = (int)dtCastList.Rows[cmbCast.SelectedIndex - 1]["intCastID"];
 
-            // SelectedValue is cast to int; with no point types loaded it is null and the cast
-            // throws.
             if (((PointName != txtName.Text || Desc != txtPoint.Text) || (CastID != CastMemberID) || (PointTypeID != (int)cmbType.SelectedValue) || chkClosed.Checked != PointClosed) || chkImportant.Checked != Important)
             {
                 PointName = txtName.Text;

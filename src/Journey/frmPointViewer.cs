@@ -695,6 +695,7 @@ namespace Journey
 				// Closed or Important filter drops out of the list.
 				PopulateAvailableList(this.GetFilterString());
 				SetSelectedPoint(intPointID);
+				CurrentIndex = lstMain.SelectedIndex;
 				UpdatePreview();
 				PreviewSaved();
 				UpdatePreviewControls();

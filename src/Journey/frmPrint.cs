@@ -60,8 +60,9 @@ namespace Journey
 			//
 			InitializeComponent();
             // PrintPage is wired once here. Every Print or preview of myPrintDocument raises it
-            // page by page.
+            // page by page, after BeginPrint.
             myPrintDocument.PrintPage += new PrintPageEventHandler(PrintPage);
+            myPrintDocument.BeginPrint += new PrintEventHandler(BeginPrint);
 		}
 
 		/// <summary>
@@ -75,6 +76,7 @@ namespace Journey
 				{
 					components.Dispose();
 				}
+				Release();
 			}
 			base.Dispose( disposing );
 		}
@@ -265,7 +267,7 @@ namespace Journey
         /// </summary>
         private void Release()
         {
-            // This disposes the printing objects held by the form. Nothing in this file calls it.
+            // This disposes the printing objects held by the form. Dispose calls it.
             myPrintDocument.Dispose();
             myPrintPreview.Dispose();
             myPrintDialog.Dispose();
@@ -294,7 +296,8 @@ namespace Journey
             // Setup print dialog box with our print document.
             myPrintDialog.Document = myPrintDocument;
 			// The printed job takes the dialog's PageSettings object, which SetupPageSettings
-			// points at myPrintPageSettings.
+			// points at myPrintPageSettings with the fixed margins.
+			SetupPageSettings();
 			myPrintDialog.Document.DefaultPageSettings = myPrintSettings.PageSettings;
             // Show print sialog box.
             if (myPrintDialog.ShowDialog() == DialogResult.OK)
@@ -338,14 +341,27 @@ namespace Journey
         }
 
 		/// <summary>
+		/// Called as each print or preview job starts, including a print started from inside the
+		/// preview window. In "all" mode the job starts again from the first row.
+		/// </summary>
+		private void BeginPrint(object sender, PrintEventArgs ev)
+		{
+			if (rdbAll.Checked == true)
+				currentIndex = 0;
+		}
+
+		/// <summary>
 		/// Called once per page while a print or preview runs. Each call renders the record at
 		/// currentIndex, and in "all" mode it moves currentIndex on, setting HasMorePages until the
 		/// index reaches dvPrinting.Count. The loop relies on currentIndex being reset to 0 before
-		/// each job, which btnPrint_Click and InitPrint do when rdbAll is checked.
+		/// each job, which BeginPrint does when rdbAll is checked.
 		/// </summary>
 		private void PrintPage(object sender, PrintPageEventArgs ev)
 		{
 			string strTable = TableName;
+			// An empty view has no row to read, so the page is left blank and the job ends.
+			if (dvPrinting.Count == 0)
+				return;
 			// get data - it's already passed in as a data view
 			switch (strTable)
 			{
@@ -401,8 +417,7 @@ namespace Journey
 				currentIndex++;
 				// The index is compared after it is incremented. With 3 rows, pages are printed at
 				// indexes 0, 1 and 2, and after the third page currentIndex is 3, which ends the
-				// job. An empty view still reaches the switch with index 0, before this check
-				// runs.
+				// job.
 				if (currentIndex >= dvPrinting.Count)
 					ev.HasMorePages = false;
                 else
@@ -715,7 +730,7 @@ namespace Journey
 			ev.Graphics.DrawString("Name:", myPrintBodyFontBold, Brushes.Black, horzMargin, vertOffset, strFormat);
 			vertOffset += myPrintBodyFontBold.Height;
 			// Estimate height of memos in case uses need help judging space
-			SizeF extents = ev.Graphics.MeasureString(workshopName, myPrintBodyFont, (int)(pageWidth - horzMargin));
+			SizeF extents = ev.Graphics.MeasureString(workshopName + " - " + workshopType + " with " + workshopTeacher, myPrintBodyFont, (int)(pageWidth - horzMargin));
 			RectangleF rect = new RectangleF(horzMargin, vertOffset, pageWidth - horzMargin, extents.Height);
 			ev.Graphics.DrawString(workshopName + " - " + workshopType + " with " + workshopTeacher, myPrintBodyFont, Brushes.Black, rect, strFormat);
 			vertOffset += extents.Height + myPrintBodyFont.Height;

@@ -291,7 +291,7 @@ namespace Journey
 			}
 			catch(System.SystemException sysEX)
 			{
-				MessageBox.Show("InsertRecord Error",sysEX.Message);
+				MessageBox.Show(sysEX.Message,"InsertRecord Error");
 			}
 			finally
 			{
@@ -326,7 +326,7 @@ namespace Journey
 			}
 			catch(System.SystemException sysEX)
 			{
-				MessageBox.Show("UpdateRecord Error",sysEX.Message);
+				MessageBox.Show(sysEX.Message,"UpdateRecord Error");
 			}
 			finally
 			{
@@ -362,7 +362,8 @@ namespace Journey
 			}
 			catch(System.SystemException sysEX)
 			{
-				MessageBox.Show("CanRecordBeDeleted Error",sysEX.Message);
+				MessageBox.Show(sysEX.Message,"CanRecordBeDeleted Error");
+				return false;
 			}
 			finally
 			{
@@ -370,8 +371,8 @@ namespace Journey
 				cnConnection.Close();
 			}
 			
-			// If the count query fails, intRecordCount stays 0 and the record is treated as
-			// unrelated.
+			// If the count query fails, the catch has already returned false, so the record is
+			// kept.
 			blnCanBeDeleted = intRecordCount <= 0 ;
 
 			// if the data isn't related we can delete
@@ -412,7 +413,7 @@ namespace Journey
 			}
 			catch(System.SystemException sysEX)
 			{
-				MessageBox.Show("DeleteRecord Error",sysEX.Message);
+				MessageBox.Show(sysEX.Message,"DeleteRecord Error");
 			}
 			finally
 			{
@@ -440,7 +441,7 @@ namespace Journey
 			}
 			catch(System.SystemException sysEX)
 			{
-				MessageBox.Show("GetNextUniqueID Error",sysEX.Message);
+				MessageBox.Show(sysEX.Message,"GetNextUniqueID Error");
 			}
 			finally
 			{
@@ -466,7 +467,7 @@ namespace Journey
 			}
 			catch(System.SystemException sysEX)
 			{
-				MessageBox.Show("GetRecordCount Error",sysEX.Message);
+				MessageBox.Show(sysEX.Message,"GetRecordCount Error");
 			}
 			finally
 			{

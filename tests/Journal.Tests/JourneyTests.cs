@@ -54,6 +54,33 @@ public class JourneyTests : JournalTest
 		Handler(main, "btnDel_Click_1");
 		Assert.Equal(new[] { "Bear journey", "Owl journey [*]" }, Items(main, "lstMain"));
 		Assert.Equal(0L, Scalar("SELECT COUNT(*) FROM tblLink_Journey_Cast"));
+		Assert.Equal(0L, Scalar("SELECT COUNT(*) FROM tblPoint"));
+	}
+
+	[Fact]
+	public void CancelledNewJourneyLeavesNoMemberLinkOrPoint()
+	{
+		Seed();
+		var main = Main();
+		Dialogs(f => { Click(f, "btnAddAnimal"); Click(f, "btnNewPoint"); Click(f, "btnExit"); },
+			f => { Pick(f, "lstMain", 0); Click(f, "btnOk"); },
+			f => { Text(f, "txtName", "Drum"); Text(f, "txtPoint", "drum daily"); Click(f, "btnOK"); });
+		Handler(main, "btnAdd_Click_1");
+		Assert.Equal(new[] { 0L, 0L }, new[] { "tblLink_Journey_Cast", "tblPoint" }.Select(t => (long)Scalar("SELECT COUNT(*) FROM " + t)));
+	}
+
+	[Fact]
+	public void PointDialogStaysOpenOnOkWhileThereIsNoPointType()
+	{
+		Seed();
+		Exec("DELETE FROM tblPointType");
+		var main = Main();
+		bool blnOpen = false;
+		Dialogs(f => { Click(f, "btnAddAnimal"); Click(f, "btnNewPoint"); Click(f, "btnExit"); },
+			f => { Pick(f, "lstMain", 0); Click(f, "btnOk"); },
+			f => { Text(f, "txtName", "Drum"); Text(f, "txtPoint", "drum daily"); Click(f, "btnOK"); blnOpen = f.Visible; Click(f, "btnCancel"); });
+		Handler(main, "btnAdd_Click_1");
+		Assert.True(blnOpen);
 	}
 
 	[Fact]
@@ -78,11 +105,13 @@ public class JourneyTests : JournalTest
 		Assert.Equal(new[] { "Owl journey [*]", "Bear journey" }, Items(main, "lstMain"));
 	}
 
-	[Fact]
-	public void FilterKeepsTheJourneysOfTheDateRangeAndClearBringsAllBack()
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void FilterKeepsTheJourneysOfTheDateRangeAndClearBringsAllBack(bool blnChoose)
 	{
 		Seed();
-		var main = Main();
+		var main = Main(blnChoose);
 		Dialogs(f =>
 		{
 			((CheckBox)Get(f, "chkDate")).Checked = true;

@@ -118,7 +118,8 @@ public class MainWindowTests : JournalTest
 		Seed();
 		Exec("INSERT INTO tblPoint VALUES (1, 1, 1, 1, 'Drum', 'drum daily', 1, 0); INSERT INTO tblPointType VALUES (2, 'Dream'); INSERT INTO tblLink_Journey_Cast VALUES (1, 1); DROP TABLE tblSystem;"
 			+ "ALTER TABLE tblPoint DROP COLUMN blnImportant; ALTER TABLE tblJourneyer DROP COLUMN blnHealer;"
-			+ "ALTER TABLE tblJourneyer DROP COLUMN blnTeacher; ALTER TABLE tblJourneyer DROP COLUMN blnClient");
+			+ "ALTER TABLE tblJourneyer DROP COLUMN blnTeacher; ALTER TABLE tblJourneyer DROP COLUMN blnClient;"
+			+ "CREATE TABLE tblOldLocation AS SELECT * FROM tblLocation; DROP TABLE tblLocation; ALTER TABLE tblOldLocation RENAME TO tblLocation; INSERT INTO tblLocation VALUES (2, 'Lake', NULL)");
 		File.Copy(Dir + "/built/Journey_blank.mdb", Dir + "/Journey_blank.mdb", true);
 		File.Delete(Directory.CreateDirectory(Dir + "/Backups").FullName + "/Journey100.mdb");
 		// The program itself, started beside the 1.0.0 file, upgrades it at start; it is ended once
@@ -133,7 +134,7 @@ public class MainWindowTests : JournalTest
 		}
 		Assert.True(File.Exists(Dir + "/Backups/Journey100.mdb"));
 		Assert.Equal("1.1.0", Scalar("SELECT strValue FROM tblSystem"));
-		Assert.Equal(new[] { 1L, 2L, 1L, 1L, 2L, 1L, 1L, 1L, 2L, 1L }, new[] { "tblJourneyer WHERE blnJourneyer = 1", "tblJourney", "tblLocation", "tblType", "tblCast",
+		Assert.Equal(new[] { 1L, 2L, 2L, 1L, 2L, 1L, 1L, 1L, 2L, 1L }, new[] { "tblJourneyer WHERE blnJourneyer = 1", "tblJourney", "tblLocation", "tblType", "tblCast",
 			"tblCastType", "tblLink_Journey_Cast", "tblPoint WHERE blnClosed = 1 AND blnImportant = 0", "tblPointType", "tblJourney WHERE dteDate = '2025-06-01' AND blnFollowUp = 1" }
 			.Select(t => (long)Scalar("SELECT COUNT(*) FROM " + t)));
 	}

@@ -45,6 +45,24 @@ public class TabsAndMenusTests : JournalTest
 	}
 
 	[Fact]
+	public void PlanActionedUnderTheNotActionedFilterLeavesTheListAndTheNextSaveGoesToTheShownPlan()
+	{
+		Seed();
+		Exec("INSERT INTO tblFutureJourney VALUES (1, 1, 'A plan', 'go', 0, '2026-02-01', ''); INSERT INTO tblFutureJourney VALUES (2, 1, 'B plan', 'go', 0, '2026-02-01', '');"
+			+ "INSERT INTO tblFutureJourney VALUES (3, 1, 'C plan', 'go', 0, '2026-02-01', '')");
+		var main = Main();
+		Tabs(main).SelectedIndex = 3;
+		Pick(main, "cmbPlannerFilter", 1);
+		Pick(main, "lstPlannerMain", 1);
+		((CheckBox)Get(main, "chkPlannerActioned")).Checked = true;
+		Click(main, "btnPlannerSave");
+		Assert.Equal(new[] { "A plan", "C plan" }, Items(main, "lstPlannerMain"));
+		Text(main, "txtPlannerIntention", "go now");
+		Click(main, "btnPlannerSave");
+		Assert.Equal(new[] { "go now", "go", "go" }, new[] { 1, 2, 3 }.Select(i => (string)Scalar("SELECT strIntention FROM tblFutureJourney WHERE intFutureJourneyID = " + i)));
+	}
+
+	[Fact]
 	public void PointsTabListsThePointWithNoMemberUnderItsFilterAndSaveMenuSavesAnEditedPoint()
 	{
 		Seed();
