@@ -10,7 +10,7 @@ namespace Journey.Scene.Util
         /// <summary>
         /// The quad which is rendered fullscreen
         /// </summary>
-        private Quad fullscreeQuad;
+        private Quad fullscreenQuad;
 
         /// <summary>
         /// The shader used for the fullscreen rendering
@@ -25,7 +25,7 @@ namespace Journey.Scene.Util
 
         public FullscreenRenderer()
         {
-            fullscreeQuad = new Quad();
+            fullscreenQuad = new Quad();
             fullscreenShader = new Shader("./Shader/fullscreen.vert", "./Shader/fullscreen.frag");
             modelMatrix = Matrix4.Identity;
             // The half scale lets the four corner methods draw into one quadrant each.
@@ -128,7 +128,7 @@ namespace Journey.Scene.Util
         private void Render(uint textureHandle)
         {
             fullscreenShader.UseShader();
-            GL.BindVertexArray(fullscreeQuad.Vao);
+            GL.BindVertexArray(fullscreenQuad.Vao);
 
             // Locations 1, 3 and 2 must match the fullscreen shader: the model matrix, heightcrop,
             // and the sampler on unit 0.
