@@ -183,9 +183,9 @@ namespace Journey.Level
                 {
                     AngleInnerCone = 0f,
                     AngleOuterCone = 0f,
-                    AttentuationConstant = 1000f,
-                    AttentuationLinear = 1000f,
-                    AttentuationQuadratic = 1000f,
+                    AttenuationConstant = 1000f,
+                    AttenuationLinear = 1000f,
+                    AttenuationQuadratic = 1000f,
                     ColorAmbient = new Color4(1f, 1f, 1f, 1f),
                     ColorDiffuse = new Color4(0f, 0f, 0f, 0f),
                     ColorSpecular = new Color4(0f, 0f, 0f, 0f),

@@ -14,9 +14,9 @@ namespace Journey.Scene.Geometry
         public LightSource LightSourceType { get; set; }
         public float AngleInnerCone { get; set; }
         public float AngleOuterCone { get; set; }
-        public float AttentuationConstant { get; set; }
-        public float AttentuationLinear { get; set; }
-        public float AttentuationQuadratic { get; set; }
+        public float AttenuationConstant { get; set; }
+        public float AttenuationLinear { get; set; }
+        public float AttenuationQuadratic { get; set; }
         public Color4 ColorAmbient { get; set; }
         public Color4 ColorDiffuse { get; set; }
         public Color4 ColorSpecular { get; set; }

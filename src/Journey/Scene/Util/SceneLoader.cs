@@ -360,9 +360,9 @@ namespace Journey.Scene.Util
             var realLight = new Geometry.Light();
             realLight.AngleInnerCone = light.AngleInnerCone;
             realLight.AngleOuterCone = light.AngleOuterCone;
-            realLight.AttentuationConstant = light.AttenuationConstant;
-            realLight.AttentuationLinear = light.AttenuationLinear;
-            realLight.AttentuationQuadratic = light.AttenuationQuadratic;
+            realLight.AttenuationConstant = light.AttenuationConstant;
+            realLight.AttenuationLinear = light.AttenuationLinear;
+            realLight.AttenuationQuadratic = light.AttenuationQuadratic;
             realLight.ColorAmbient = MathConverter.AssimpToOpenTK(light.ColorAmbient);
             realLight.ColorAmbient = new OpenTK.Graphics.Color4(0, 0, 0, 0);
             realLight.ColorDiffuse = MathConverter.AssimpToOpenTK(light.ColorDiffuse);

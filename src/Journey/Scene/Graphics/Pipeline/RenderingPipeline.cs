@@ -80,7 +80,7 @@ namespace Journey.Scene.Graphics.Pipeline
                 {
                     GL.Uniform3(LightPositionLocation + l, lights[l].WorldPosition);
                     GL.Uniform3(LightColorLocation + l, lights[l].ColorDiffuse.R, lights[l].ColorDiffuse.G, lights[l].ColorDiffuse.B);
-                    GL.Uniform3(LightAttenuationLocation + l, lights[l].AttentuationConstant, lights[l].AttentuationLinear, lights[l].AttentuationQuadratic);
+                    GL.Uniform3(LightAttenuationLocation + l, lights[l].AttenuationConstant, lights[l].AttenuationLinear, lights[l].AttenuationQuadratic);
                 }
 
                 foreach (GameObject gameObject in gameObjects)
