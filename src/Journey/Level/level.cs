@@ -39,8 +39,8 @@ namespace Journey.Level
             #region Loading levels
 
             string storyPath = "./Story";
-            string sceneExtention = "dae";
-            string musicExtention = "wav";
+            string sceneExtension = "dae";
+            string musicExtension = "wav";
             
             // Folder names decide level order, since ordinal sort makes "10" come before "2", so
             // numbered folders need zero padding.
@@ -48,14 +48,14 @@ namespace Journey.Level
             Array.Sort(levelDirs, (String x, String y)=>string.Compare(x,y));
             foreach(string levelDir in levelDirs) // List of levels is filled in order (0..n). First path in ./Story/ is loaded first and added at levels[0], etc..
             {
-                string[] scenePaths = Directory.GetFiles(levelDir, "*." + sceneExtention);
+                string[] scenePaths = Directory.GetFiles(levelDir, "*." + sceneExtension);
                 // A level folder with zero or several scene files aborts the whole game load, not
                 // only that level.
-                if (scenePaths.Length != 1) { throw new FileLoadException(String.Format("Not exactly one scene file in '{0}' with extension '{1}'. Found: {2}.", levelDir, sceneExtention, scenePaths.Length)); }
+                if (scenePaths.Length != 1) { throw new FileLoadException(String.Format("Not exactly one scene file in '{0}' with extension '{1}'. Found: {2}.", levelDir, sceneExtension, scenePaths.Length)); }
 
                 DataProvider dataProvider = new ModelDataProvider(scenePaths[0]);
 
-                var d = Directory.GetFiles(levelDir, "*." + musicExtention);
+                var d = Directory.GetFiles(levelDir, "*." + musicExtension);
 
                 List<TimedMusic> timedMusics = new List<TimedMusic>();
                 foreach (string music in d)
@@ -75,7 +75,7 @@ namespace Journey.Level
             }
 
             //background music
-            foreach(string music in Directory.GetFiles(storyPath, "*." + musicExtention))
+            foreach(string music in Directory.GetFiles(storyPath, "*." + musicExtension))
             {
                 // Each background clip gets its own player and plays asynchronously; the players
                 // are never kept, so nothing here stops them later.

@@ -127,16 +127,16 @@ namespace Journey.Scene.Util
 
             model.Meshes = meshList;
 
-            var lightArray2 = scene.Lights;
+            var lights = scene.Lights;
             List<Geometry.Light> lightList = new List<Geometry.Light>();
             for (int i = 0; i < scene.LightCount; i++)
             {
                 // FindNode searches this node and all its descendants. As a result, a light is
                 // added to every model on the path down to its node, each time with that model's
                 // absolute matrix.
-                if (node.FindNode(lightArray2[i].Name) != null)
+                if (node.FindNode(lights[i].Name) != null)
                 {
-                    lightList.Add(LoadLight(lightArray2[i], absoluteModelMatrix));
+                    lightList.Add(LoadLight(lights[i], absoluteModelMatrix));
                 }
             }
             model.Lights = lightList;
