@@ -55,10 +55,8 @@ namespace Journey.Level
 
                 DataProvider dataProvider = new ModelDataProvider(scenePaths[0]);
 
-                var d = Directory.GetFiles(levelDir, "*." + musicExtension);
-
                 List<TimedMusic> timedMusics = new List<TimedMusic>();
-                foreach (string music in d)
+                foreach (string music in Directory.GetFiles(levelDir, "*." + musicExtension))
                 {
                     
                     // A clip with no "start" value in its path begins at time zero.
@@ -322,7 +320,6 @@ namespace Journey.Level
         {
             textureManager = new TextureManager();
 
-            List<GameObject> gameObjects = new List<GameObject>(); //maybe not needed anymore
             // The scene is loaded here and textures are registered in this provider's manager, but
             // not uploaded until the level initializes.
             models = SceneLoader.loadScene(path, textureManager);

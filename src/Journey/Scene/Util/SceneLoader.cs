@@ -195,8 +195,7 @@ namespace Journey.Scene.Util
             {
                 foreach (var pos in nodeAnimationChannel.PositionKeys)
                 {
-                    var vec = MathConverter.AssimpToOpenTK(pos.Value);
-                    positionKeys.Add(new Tuple<double, Vector3>(pos.Time, vec));
+                    positionKeys.Add(new Tuple<double, Vector3>(pos.Time, MathConverter.AssimpToOpenTK(pos.Value)));
                 }
             }
 
