@@ -47,7 +47,7 @@ namespace Journey.Scene
                 // The sampler at location 4 reads texture unit 0, where the diffuse texture is
                 // bound next. Every mesh needs TextureDiffuse1 set, because its Id is read here
                 // without a check.
-                GL.Uniform1(4, (int)0);
+                GL.Uniform1(4, 0);
 
                 // Diffuse Texture
                 GL.ActiveTexture(TextureUnit.Texture0);

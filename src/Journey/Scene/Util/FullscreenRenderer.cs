@@ -134,7 +134,7 @@ namespace Journey.Scene.Util
             // and the sampler on unit 0.
             GL.UniformMatrix4(1, false, ref modelMatrix);
             GL.Uniform1(3, heightcrop);
-            GL.Uniform1(2, (int)0);
+            GL.Uniform1(2, 0);
             GL.ActiveTexture(TextureUnit.Texture0);
             GL.BindTexture(TextureTarget.Texture2D, textureHandle);
 

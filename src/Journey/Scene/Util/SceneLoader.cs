@@ -171,7 +171,7 @@ namespace Journey.Scene.Util
                     Console.WriteLine(e);
                 }
             }
-            return (float?)null;
+            return null;
         }
 
         /// <summary>
