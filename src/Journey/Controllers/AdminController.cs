@@ -50,8 +50,7 @@ namespace journey.Controllers
         {
             int tpid = int.Parse(Request["ToursPlace"]) + 1;
             Session["tpid"] = tpid;
-            List<Reservation> rid = de.Reservations.Where(n => n.TPId == tpid).ToList();
-            return View(rid);
+            return View(de.Reservations.Where(n => n.TPId == tpid).ToList());
         }
 
         public ActionResult TourPLace()
@@ -118,15 +117,6 @@ namespace journey.Controllers
         [HttpPost]
         public ActionResult AddTourPlace(TourPLace  obj)
         {
-        string Name = obj.TPName;
-       string Date = obj.Date;
-       string Time = obj.Time;
-       string Duration = obj.Duration;
-       string Amount = obj.Amount;
-
-
-  
-
       de.TourPLaces.Add(obj);
               de.SaveChanges();
               return RedirectToAction("TourPLace");
