@@ -202,7 +202,7 @@ namespace Journey
                     btnPlannerDel_Click( sender, e );
                     break;
                 case 4:
-                    brnHealingDel_Click( sender, e );
+                    btnHealingDel_Click( sender, e );
                     break;
                 case 5:
                     btnDelWorkshop_Click( sender, e );

@@ -1502,7 +1502,7 @@ namespace Journey
 			this.btnHealingDel.Size = new System.Drawing.Size(64, 23);
 			this.btnHealingDel.TabIndex = 7;
 			this.btnHealingDel.Text = "Delete";
-			this.btnHealingDel.Click += new System.EventHandler(this.brnHealingDel_Click);
+			this.btnHealingDel.Click += new System.EventHandler(this.btnHealingDel_Click);
 			// 
 			// lblReceived
 			// 
@@ -2105,7 +2105,7 @@ namespace Journey
 			healings.btnEdit_Click(sender, e);
 		}
 
-		private void brnHealingDel_Click(object sender, System.EventArgs e)
+		private void btnHealingDel_Click(object sender, System.EventArgs e)
 		{
 			healings.btnDel_Click(sender, e);
 		}

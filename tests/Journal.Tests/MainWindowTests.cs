@@ -90,7 +90,7 @@ public class MainWindowTests : JournalTest
 	}
 
 	[Theory]
-	[InlineData("healings", "btnHealingNew_Click", "btnHealingEdit_Click", "brnHealingDel_Click", "tblHealing", "lstHealingMain", "Healing No. 00001")]
+	[InlineData("healings", "btnHealingNew_Click", "btnHealingEdit_Click", "btnHealingDel_Click", "tblHealing", "lstHealingMain", "Healing No. 00001")]
 	[InlineData("workshops", "btnNewWorkshop_Click", "btnEditWorkshop_Click", "btnDelWorkshop_Click", "tblWorkshop", "lstWorkshopMain", "Workshop No. 00001")]
 	public void HealingAndWorkshopAreAddedEditedAndDeletedBehindTheLock(string strHelper, string strAdd, string strEdit, string strDel, string strTable, string strList, string strName)
 	{
