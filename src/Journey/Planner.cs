@@ -431,7 +431,7 @@ namespace Journey
 
         private void UpdateListWhenIndexIsChanged()
         {
-            if (((ListBox)lstMain).SelectedIndex >= 0)
+            if (lstMain.SelectedIndex >= 0)
             {
                 CheckForPreviewChanges();
                 UpdatePreviewControls();
