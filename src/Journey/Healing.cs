@@ -413,8 +413,8 @@ namespace Journey
             if (lstMain.SelectedIndex < 0) return;
             int intID = (int)dvHealings[lstMain.SelectedIndex]["intHealingID"];
 
-            DialogResult intResult = MessageBox.Show("Are You Sure?", "Delete Warning", MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
-            if (intResult == DialogResult.Yes)
+            DialogResult dlgResult = MessageBox.Show("Are You Sure?", "Delete Warning", MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
+            if (dlgResult == DialogResult.Yes)
             {
                 DeleteRecord(intID);
                 ClearPreview();
@@ -560,9 +560,9 @@ namespace Journey
             
             // When blnWarnUser is false, there is no prompt and the save goes ahead as if the user
             // had answered Yes.
-            DialogResult intResult = DialogResult.Yes;
-            if (blnWarnUser) intResult = MessageBox.Show("The healing '" + strName + "' has been modified, do you want to save the changes?", "Healing Update Warning", MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
-            if (intResult == DialogResult.Yes)
+            DialogResult dlgResult = DialogResult.Yes;
+            if (blnWarnUser) dlgResult = MessageBox.Show("The healing '" + strName + "' has been modified, do you want to save the changes?", "Healing Update Warning", MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
+            if (dlgResult == DialogResult.Yes)
             {
                 if (blnEdited)
                 {
@@ -591,7 +591,7 @@ namespace Journey
         {
             if (CurrentIndex < 0) return; //if there is not a current selection then don't do anything
 
-            string CommentName = (string)dvHealings[CurrentIndex]["strName"];
+            string strName = (string)dvHealings[CurrentIndex]["strName"];
 
             // Index changes are ignored while the save refills the list, so the refill is not
             // handled as a new selection.

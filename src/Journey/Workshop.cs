@@ -267,10 +267,10 @@ namespace Journey
 				, cnConnection);
 
 			int intMaxID = 0;
-			// True when the table is empty, despite the name; then MAX would return DBNull and the
-			// cast below would throw, so 1 is returned.
-			bool blnAreThereEntries = GetRecordCount(strTable, false) == 0;
-			if (blnAreThereEntries) return 1; // No entries in db
+			// True when the table is empty; then MAX would return DBNull and the cast below would
+			// throw, so 1 is returned.
+			bool blnNoEntries = GetRecordCount(strTable, false) == 0;
+			if (blnNoEntries) return 1; // No entries in db
 			try 
 			{
 				// Open the data connection.
@@ -458,12 +458,12 @@ namespace Journey
 
 			// The list index maps straight into dvWorkshops because FillControlWithNames adds rows
 			// in view order; any sort or filter on the view itself would break this mapping.
-			int intReadingID = (int)dvWorkshops[this.lstMain.SelectedIndex]["intWorkshopID"];
+			int intWorkshopID = (int)dvWorkshops[this.lstMain.SelectedIndex]["intWorkshopID"];
 			DialogResult res = MessageBox.Show("Are You Sure?", "Delete Warning", MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
 			if (res == DialogResult.Yes) 
 			{
 				// Delete associations
-				DeleteRecord(intReadingID);
+				DeleteRecord(intWorkshopID);
          
 				// Clear controls
 				this.ClearPreview();
@@ -607,9 +607,9 @@ namespace Journey
 
 			int id = (int)dvWorkshops[CurrentIndex]["intWorkshopID"];
 			int JourneyerID = (int)dvWorkshops[CurrentIndex]["intJourneyerID"];
-			// Despite the name, this holds strName; it is passed back unchanged as the name, and
-			// only description and notes come from the preview boxes.
-			string desc = (string)dvWorkshops[CurrentIndex]["strName"];
+			// The name is passed back unchanged; only description and notes come from the preview
+			// boxes.
+			string name = (string)dvWorkshops[CurrentIndex]["strName"];
 			DateTime dteDate = (DateTime)dvWorkshops[CurrentIndex]["dteDate"];
 			bool blnReceived = (bool)dvWorkshops[CurrentIndex]["blnReceived"];
 			int intPartnerID = (int)dvWorkshops[CurrentIndex]["intPartnerID"];
@@ -619,7 +619,7 @@ namespace Journey
 
 			if (blnWarnUser) 
 			{
-				res = MessageBox.Show("The workshop '" + desc + "' has been modified, do you want to save the changes?", 
+				res = MessageBox.Show("The workshop '" + name + "' has been modified, do you want to save the changes?", 
 					"Workshop Update Warning", 
 					MessageBoxButtons.YesNo, MessageBoxIcon.Warning); 
 			}
@@ -628,7 +628,7 @@ namespace Journey
 			{	
 				if (this.blnEdited) //if something was actually changed
 				{
-					UpdateRecord(id, JourneyerID, desc, txtDesc.Text, txtNotes.Text, blnReceived, dteDate, intPartnerID, intWorkshopTypeID);
+					UpdateRecord(id, JourneyerID, name, txtDesc.Text, txtNotes.Text, blnReceived, dteDate, intPartnerID, intWorkshopTypeID);
 					CurrentIndex = this.lstMain.SelectedIndex;
 					// Reads the row at the list's current selection, which may differ from the row
 					// just saved when the save was triggered by moving to another entry.
