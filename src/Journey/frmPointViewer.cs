@@ -272,7 +272,7 @@ namespace Journey
 			this.txtType.Size = new System.Drawing.Size(264, 20);
 			this.txtType.TabIndex = 12;
 			this.txtType.Text = "";
-			this.txtType.TextChanged += new System.EventHandler(this.textBox1_TextChanged);
+			this.txtType.TextChanged += new System.EventHandler(this.txtType_TextChanged);
 			// 
 			// label2
 			// 
@@ -604,7 +604,7 @@ namespace Journey
 			txtType.Text = GetNameForRecord ("tblPointType", (int) dtTable.Rows[lstMain.SelectedIndex]["intPointTypeID"]);
 		}
 
-		private void textBox1_TextChanged(object sender, System.EventArgs e)
+		private void txtType_TextChanged(object sender, System.EventArgs e)
 		{
 		}
 

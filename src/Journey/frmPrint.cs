@@ -31,7 +31,7 @@ namespace Journey
 
         // Controls
         private System.Windows.Forms.Button btnPrint;
-        private System.Windows.Forms.Button btnPreview;
+        private System.Windows.Forms.Button btnCancel;
         private System.Windows.Forms.RadioButton rdbSelected;
         private System.Windows.Forms.RadioButton rdbAll;
 
@@ -89,7 +89,7 @@ namespace Journey
 		private void InitializeComponent()
 		{
 			this.btnPrint = new System.Windows.Forms.Button();
-            this.btnPreview = new System.Windows.Forms.Button();
+            this.btnCancel = new System.Windows.Forms.Button();
             this.rdbSelected = new System.Windows.Forms.RadioButton();
             this.rdbAll = new System.Windows.Forms.RadioButton();
             this.SuspendLayout();
@@ -104,15 +104,15 @@ namespace Journey
 			this.btnPrint.Text = "Print Preview";
 			this.btnPrint.Click += new System.EventHandler(this.btnPrint_Click);
 			// 
-			// btnPreview
+			// btnCancel
 			// 
-            this.btnPreview.Font = new System.Drawing.Font("Arial", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
-            this.btnPreview.Location = new System.Drawing.Point(208, 8);
-			this.btnPreview.Name = "btnPreview";
-			this.btnPreview.Size = new System.Drawing.Size(96, 24);
-			this.btnPreview.TabIndex = 1;
-			this.btnPreview.Text = "Cancel";
-			this.btnPreview.Click += new System.EventHandler(this.btnPreview_Click);
+            this.btnCancel.Font = new System.Drawing.Font("Arial", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+            this.btnCancel.Location = new System.Drawing.Point(208, 8);
+			this.btnCancel.Name = "btnCancel";
+			this.btnCancel.Size = new System.Drawing.Size(96, 24);
+			this.btnCancel.TabIndex = 1;
+			this.btnCancel.Text = "Cancel";
+			this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
 			// 
 			// rdbSelected
 			// 
@@ -138,7 +138,7 @@ namespace Journey
 			this.ClientSize = new System.Drawing.Size(314, 72);
 			this.Controls.Add(this.rdbAll);
 			this.Controls.Add(this.rdbSelected);
-			this.Controls.Add(this.btnPreview);
+			this.Controls.Add(this.btnCancel);
 			this.Controls.Add(this.btnPrint);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
 			this.MaximizeBox = false;
@@ -221,9 +221,9 @@ namespace Journey
 		}
 
 		/// <summary>
-		/// The button named btnPreview is captioned "Cancel". Closing here prints nothing.
+		/// Closing here prints nothing.
 		/// </summary>
-		private void btnPreview_Click(object sender, System.EventArgs e)
+		private void btnCancel_Click(object sender, System.EventArgs e)
 		{
 			this.Close();
 		}
@@ -773,7 +773,7 @@ namespace Journey
         }
 
         /// <summary>
-        /// This handler is not wired in InitializeComponent. btnPreview closes the form instead.
+        /// This handler is not wired in InitializeComponent. btnCancel closes the form instead.
         /// </summary>
         private void btnPreviewA_Click(object sender, System.EventArgs e)
         {
