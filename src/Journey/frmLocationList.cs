@@ -39,7 +39,7 @@ namespace Journey
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && ((object)components != null))
+            if (disposing && components != null)
                 components.Dispose();
             base.Dispose(disposing);
         }
@@ -237,7 +237,7 @@ namespace Journey
                 cnConnection.Close();
             }
             // Deletion is allowed only when no related row was counted.
-            Success = System.Convert.ToBoolean(i <= 0);
+            Success = i <= 0;
             if (Success == false)
                 MessageBox.Show("Cannot delete Location, there are Journey(s) that require it.", "Related Data Error");
             return Success;

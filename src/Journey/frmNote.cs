@@ -66,7 +66,7 @@ namespace Journey
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && ((object)components != null))
+            if (disposing && components != null)
                 components.Dispose();
             base.Dispose(disposing);
         }

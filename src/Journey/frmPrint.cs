@@ -23,10 +23,10 @@ namespace Journey
         private PageSettings myPrintPageSettings = new PageSettings();
         private Font myPrintBodyFontBold;
         private Font myPrintBodyFont;
-        private Font myPrintTitleFont = new Font("Arial", (float)16, FontStyle.Bold);
+        private Font myPrintTitleFont = new Font("Arial", 16, FontStyle.Bold);
 
-        private System.Drawing.Pen myThinBlackPen = new Pen(Color.Black, (float)1);
-        private System.Drawing.Pen myThickBlackPen = new Pen(Color.Black, (float)2);
+        private System.Drawing.Pen myThinBlackPen = new Pen(Color.Black, 1);
+        private System.Drawing.Pen myThickBlackPen = new Pen(Color.Black, 2);
         private System.Drawing.SolidBrush myGreyFillStyle = new SolidBrush(Color.LightGray);
 
         // Controls
