@@ -35,7 +35,7 @@ namespace Journey
         /// Stays true unless OK is pressed with a field changed.
         /// </summary>
         public bool Canceled;
-        private Container components = default(Container);
+        private Container components = null;
 
         public frmFutureJourney()
         {

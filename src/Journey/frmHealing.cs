@@ -48,7 +48,7 @@ namespace Journey
         public bool Canceled;
         private OleDbDataAdapter daAdapter;
         private DataTable dtTypes, dtPartners;
-        private Container components = default(Container);
+        private Container components = null;
 
         public frmHealing()
         {

@@ -28,7 +28,7 @@ namespace Journey
         private OleDbConnection cnConnection;
         private OleDbDataAdapter daAdapter;
         private DataTable dtTable;
-        private Container components = default(Container);
+        private Container components = null;
 
         public frmLocationList()
         {

@@ -46,7 +46,7 @@ namespace Journey
         private CheckBox chkClosed;
         private CheckBox chkImportant;
         private OleDbDataAdapter daAdapter;
-        private Container components = default(Container);
+        private Container components = null;
 
         public frmNote()
         {
