@@ -399,12 +399,9 @@ namespace Journey
 		/// </summary>
 		private void SetSelectedForID(System.Data.DataTable dtTemp, System.Windows.Forms.ComboBox cBox, int ID, string fieldName)
 		{
-			int tempID;
-	
 			for (int cnt = 0; cnt < dtTemp.Rows.Count; cnt++)
 			{
-				tempID = (int)dtTemp.Rows[cnt][fieldName];
-				if (tempID == ID)
+				if ((int)dtTemp.Rows[cnt][fieldName] == ID)
 				{
 					cBox.SelectedIndex = cnt;
 					break;

@@ -355,9 +355,7 @@ namespace Journey
             PopulateAvailableList();
             for (int i = 0; i <= dtTable.Rows.Count - 1; i++)
             {
-                int tmp;
-                tmp = (int)dtTable.Rows[i]["intLocationID"];
-                if (tmp == ID)
+                if ((int)dtTable.Rows[i]["intLocationID"] == ID)
                     lstMain.SelectedIndex = i;
             }
         }

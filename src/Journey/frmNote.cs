@@ -293,9 +293,7 @@ namespace Journey
                 return;
             for (int i = 0; i <= dtTypes.Rows.Count - 1; i++)
             {
-                int tmp;
-                tmp = (int)dtTypes.Rows[i]["intPointTypeID"];
-                if (tmp == ID)
+                if ((int)dtTypes.Rows[i]["intPointTypeID"] == ID)
                     cmbType.SelectedIndex = i;
             }
         }
@@ -311,9 +309,7 @@ namespace Journey
             {
                 for (int i = 0; i <= dtCastList.Rows.Count - 1; i++)
                 {
-                    int tmp;
-                    tmp = (int)dtCastList.Rows[i]["intCastID"];
-                    if (tmp == ID)
+                    if ((int)dtCastList.Rows[i]["intCastID"] == ID)
                         cmbCast.SelectedIndex = i + 1;
                 }
             }

@@ -513,13 +513,11 @@ namespace Journey
 		}
 		private void SetSelectedPoint (int ID)
 		{
-			int intID;
 			// A point that no longer appears in the refilled table leaves the selection where the
 			// binding put it.
 			for (int i=0; i < dtTable.Rows.Count; i++)
 			{
-				intID = (int) dtTable.Rows[i]["intPointID"];
-				if (intID == ID)
+				if ((int) dtTable.Rows[i]["intPointID"] == ID)
 				{
 					lstMain.SelectedIndex = i;
 					break;

@@ -564,8 +564,7 @@ namespace Journey
 			// will not be found, and the selection stays where it was.
 			for(int i=0;i<dtHelpers.Rows.Count;i++)
 			{
-				int ID1 = (int)dtHelpers.Rows[i]["intCastID"];
-				if(ID1==ID)
+				if((int)dtHelpers.Rows[i]["intCastID"]==ID)
 					lstMain.SelectedIndex = i;
 			}
 		}
