@@ -100,6 +100,9 @@ public class TabsAndMenusTests : JournalTest
 		Set(main, "strDatabaseSetting", "Data Source=" + Db + ";");
 		string strBackup = Dir + "/backup.mdb";
 		File.Delete(strBackup);
+		// Mono's dialog otherwise opens in the folder it last saw, and a path typed there is not
+		// taken when that folder is gone.
+		((FileDialog)Get(main, "saveDialog")).InitialDirectory = ((FileDialog)Get(main, "openFile")).InitialDirectory = Dir;
 		Dialogs(ChooseFile(strBackup));
 		Handler(main, "mnuBackup_Click");
 		Dialogs(Answer("Yes"));
