@@ -729,10 +729,11 @@ namespace Journey
 			strFormat.Alignment = StringAlignment.Near;
 			ev.Graphics.DrawString("Name:", myPrintBodyFontBold, Brushes.Black, horzMargin, vertOffset, strFormat);
 			vertOffset += myPrintBodyFontBold.Height;
+			string workshopTitle = workshopName + " - " + workshopType + " with " + workshopTeacher;
 			// Estimate height of memos in case uses need help judging space
-			SizeF extents = ev.Graphics.MeasureString(workshopName + " - " + workshopType + " with " + workshopTeacher, myPrintBodyFont, (int)(pageWidth - horzMargin));
+			SizeF extents = ev.Graphics.MeasureString(workshopTitle, myPrintBodyFont, (int)(pageWidth - horzMargin));
 			RectangleF rect = new RectangleF(horzMargin, vertOffset, pageWidth - horzMargin, extents.Height);
-			ev.Graphics.DrawString(workshopName + " - " + workshopType + " with " + workshopTeacher, myPrintBodyFont, Brushes.Black, rect, strFormat);
+			ev.Graphics.DrawString(workshopTitle, myPrintBodyFont, Brushes.Black, rect, strFormat);
 			vertOffset += extents.Height + myPrintBodyFont.Height;
 
 			ev.Graphics.DrawString("Description:", myPrintBodyFontBold, Brushes.Black, horzMargin, vertOffset, strFormat);
